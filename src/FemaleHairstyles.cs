@@ -1,0 +1,8 @@
+namespace talvoVan {
+    /// <summary>
+    /// Female hairstyle options, referred to by enum value.
+    /// </summary>
+    public enum FemaleHairstyles {
+        Hairstyle01,
+    }
+} 

@@ -1351,11 +1351,9 @@ namespace talvoVan
             List<string> languages = new List<String>();
             foreach (string language in Directory.GetFiles("Content/Languages"))
             {
-                // Takes the text between the last backslash and the last dot, so
-                // "Content/Languages\English.ini" yields "English". This relies on
-                // Directory.GetFiles returning backslash-separated paths, as it does on Windows;
-                // with no backslash, LastIndexOf returns -1 and the name starts at index 0.
-                languages.Add(language.Substring(language.LastIndexOf("\\") + 1, language.LastIndexOf(".") - 1 - language.LastIndexOf("\\")));
+                // The file name without its extension: "Content/Languages/English.json" yields
+                // "English".
+                languages.Add(Path.GetFileNameWithoutExtension(language));
             }
 
             int key = 1;
@@ -1391,10 +1389,10 @@ namespace talvoVan
             List<string> texturePacks = new List<String>();
             foreach (string texturePack in Directory.GetDirectories("Content/TexturePacks"))
             {
-                // GetDirectories returns folder paths without a trailing separator, so everything
-                // after the last backslash is the pack's folder name, which is written to the
-                // config and handed to ContentManager.LoadContent.
-                texturePacks.Add(texturePack.Substring(texturePack.LastIndexOf("\\") + 1));
+                // GetDirectories returns folder paths without a trailing separator, so the last
+                // part is the pack's folder name, which is written to the config and handed to
+                // ContentManager.LoadContent.
+                texturePacks.Add(Path.GetFileName(texturePack));
             }
 
             int key = 1;
@@ -1430,7 +1428,7 @@ namespace talvoVan
                 // Same extraction as for languages: the file name without its extension becomes
                 // the character name, and that name is later passed to PlayerData.LoadPlayerData
                 // and compared against new names.
-                characters.Add(character.Substring(character.LastIndexOf("\\") + 1, character.LastIndexOf(".") - 1 - character.LastIndexOf("\\")));
+                characters.Add(Path.GetFileNameWithoutExtension(character));
             }
 
             int key = 1;

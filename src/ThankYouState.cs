@@ -50,7 +50,7 @@ namespace talvoVan
             if(GameMain.Instance.InputManager[InputType.Menu].IsPressed)
             {
                 // Opens the form in the system browser before exiting the game.
-                Process.Start("https://forms.example/feedback/");
+                Process.Start(new ProcessStartInfo("https://forms.example/feedback/") { UseShellExecute = true });
                 GameMain.Instance.Exit();
             }
         }

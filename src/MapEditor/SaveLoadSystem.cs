@@ -59,8 +59,8 @@ namespace talvoVan.MapEditor
 
             StreamReader sr = new StreamReader("Content/Maps/" + fileName);
 
-            // Splitting on spaces leaves each line break as a separate "\r\n" token, which is
-            // skipped below. This assumes the file has Windows line endings.
+            // Splitting on spaces leaves the final line break as a token of its own, which is
+            // skipped below.
             string[] text = sr.ReadToEnd().Split(new char[] { ' ' });
 
             int xCounter = 0;
@@ -69,7 +69,7 @@ namespace talvoVan.MapEditor
             TileEnum originalTile = _tileFactory.TileToCreate;
 
             foreach (string tileId in text) {
-                if (tileId != "\r\n") {
+                if (!string.IsNullOrWhiteSpace(tileId)) {
                     int numberValue = int.Parse(tileId);
                     if (numberValue != 0) {
                         numberValue -= 1;

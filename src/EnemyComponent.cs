@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using MonoGame.Extended.Entities;
 using MonoGame.Extended.Entities.Components;
-using MonoGame.Extended.Timers;
 
 namespace talvoVan
 {

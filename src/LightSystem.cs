@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using MonoGame.Extended.Tiled;
 using Newtonsoft.Json;
 using Penumbra;
 using MonoGame.Extended;

@@ -2,7 +2,6 @@ using MonoGame.Extended.Entities.Components;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using MonoGame.Extended.Entities;
-using MonoGame.Extended.Timers;
 
 namespace talvoVan
 {

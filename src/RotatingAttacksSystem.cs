@@ -7,10 +7,7 @@ using Microsoft.Xna.Framework.Input;
 using MonoGame.Extended;
 using MonoGame.Extended.Entities;
 using MonoGame.Extended.Entities.Components;
-using MonoGame.Extended.Tiled;
-using MonoGame.Extended.Tiled.Graphics;
 using MonoGame.Extended.Entities.Systems;
-using MonoGame.Extended.Input.InputListeners;
 
 namespace talvoVan
 {

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using MonoGame.Extended;
 using MonoGame.Extended.Entities;
 using System.Collections.Generic;
-using talvoVan.ScreenEffects;
 
 namespace talvoVan
 {

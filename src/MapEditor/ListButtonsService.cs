@@ -1,4 +1,3 @@
-using talvoVan.DAL.Models;
 using System.Collections.Generic;
 
 namespace talvoVan.MapEditor

@@ -56,7 +56,6 @@ namespace MonoGame.Extended
     {
         private readonly Random _random;
         public FastRandom() { _random = new Random(); }
-        public FastRandom(int seed) { _random = new Random(seed); }
         public int Next(int min, int max) => _random.Next(min, max + 1);
         public float NextSingle() => (float)_random.NextDouble();
         public float NextSingle(float min, float max) => min + (max - min) * NextSingle();

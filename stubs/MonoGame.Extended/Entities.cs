@@ -46,6 +46,7 @@ namespace MonoGame.Extended.Entities
         /// <summary>Destroys the entity now (at the end of the running system's update) or after delay seconds.</summary>
         public void Destroy(float delay = 0)
         {
+            if (IsDestroyed) return;
             if (delay <= 0) _ecs.DestroyEntity(this);
             else { DestroyTimer = delay; if (!_ecs.Timed.Contains(this)) _ecs.Timed.Add(this); }
         }
@@ -153,7 +154,10 @@ namespace MonoGame.Extended.Entities.Components
         internal virtual void Attached() { }
     }
 
-    /// <summary>Ties a sprite or particle emitter to its entity: the target moves, turns and scales with it.</summary>
+    /// <summary>
+    /// Ties a sprite or particle emitter to its entity: the target becomes the entity's child, so it
+    /// moves, turns and scales with it (a target already parented to a sprite keeps that parent).
+    /// </summary>
     public class TransformableComponent<T> : EntityComponent where T : class
     {
         public TransformableComponent(T target) { Target = target; }
@@ -162,7 +166,7 @@ namespace MonoGame.Extended.Entities.Components
 
         internal override void Attached()
         {
-            if (Target is Transform2D transform) transform.Parent = Entity;
+            if (Target is Transform2D transform && (transform.Parent == null || transform.Parent is Entity)) transform.Parent = Entity;
         }
     }
 }

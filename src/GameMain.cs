@@ -85,13 +85,13 @@ namespace talvoVan
         /// </summary>
         private void setFirstState(string[] args)
         {
-            if (args.Length < 2)
+            States state;
+            if (args.Length < 2 || !Enum.TryParse(args[1], out state))
             {
                 StateManager.SetState(States.main_menu);
                 return;
             }
 
-            States state = (States)Enum.Parse(typeof(States), args[1]);
             if (state == States.map_creator)
             {
                 Session.MakeOneMapSession(args[2]);

@@ -384,11 +384,11 @@ namespace talvoVan
                         // This is a trigger with a 1500 radius, so it detects overlap without
                         // blocking movement. The visible light radius of 900 is smaller than this
                         // collision radius.
-                        _safeZone.AttachComponent(new CollisionComponent(new Size2(1500, 1500), isTrigger: true, radius: 1500));
+                        _safeZone.AttachComponent(new CollisionComponent(new Size2(1500, 1500), noticesCollisions: true, checkRange: 1500));
 
                         _safeZoneCreated = true;
 
-                        _safeZone.AttachComponent(new LightComponent(radius: 900, intensity: 1.1f, color: Color.LightGreen, isLit: true));
+                        _safeZone.AttachComponent(new LightComponent(radius: 900, intensity: 1.1f, color: Color.LightGreen));
                     }
                     else
                     {

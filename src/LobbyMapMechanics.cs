@@ -31,10 +31,10 @@ namespace talvoVan
 
             // ====
             // Unlock starting weapons
-            PlayerData.UnlockWeapon(Weapon.WeaponEnum.Simple_bow);
+            PlayerData.UnlockWeapon(WeaponEnum.Simple_bow);
             // Both starting weapons are unlocked on every hub load, so a fresh save always has
             // something to equip.
-            PlayerData.UnlockWeapon(Weapon.WeaponEnum.Fire_Staff);
+            PlayerData.UnlockWeapon(WeaponEnum.Fire_Staff);
             // ====
 
             _wizardLady = EnemyFactory.CreateWizardLady(2618, 1322);
@@ -60,15 +60,15 @@ namespace talvoVan
             _entityComponentSystem.GetEntity("Shop Pedestal 51 8").GetComponent<ShopPedestalComponent>().SetItem(Item.Key_silver, _entityComponentSystem);
             _entityComponentSystem.GetEntity("Shop Pedestal 53 8").GetComponent<ShopPedestalComponent>().SetItem(Item.Key_gold, _entityComponentSystem);
 
-            _entityComponentSystem.GetEntity("Shop Pedestal 8 16").GetComponent<ShopPedestalComponent>().SetWeapon(Weapon.WeaponEnum.Iron_sword, Item.Iron_sword, _entityComponentSystem);
-            _entityComponentSystem.GetEntity("Shop Pedestal 10 16").GetComponent<ShopPedestalComponent>().SetWeapon(Weapon.WeaponEnum.Simple_bow, Item.Simple_bow, _entityComponentSystem);
-            _entityComponentSystem.GetEntity("Shop Pedestal 12 16").GetComponent<ShopPedestalComponent>().SetWeapon(Weapon.WeaponEnum.Fire_Staff, Item.Fire_Staff, _entityComponentSystem);
-            _entityComponentSystem.GetEntity("Shop Pedestal 14 16").GetComponent<ShopPedestalComponent>().SetWeapon(Weapon.WeaponEnum.Crossbow, Item.Crossbow, _entityComponentSystem);
-            _entityComponentSystem.GetEntity("Shop Pedestal 16 16").GetComponent<ShopPedestalComponent>().SetWeapon(Weapon.WeaponEnum.Dwarven_axe, Item.Dwarven_Axe, _entityComponentSystem);
-            _entityComponentSystem.GetEntity("Shop Pedestal 18 16").GetComponent<ShopPedestalComponent>().SetWeapon(Weapon.WeaponEnum.Mage_Crossbow, Item.Mage_Crossbow, _entityComponentSystem);
+            _entityComponentSystem.GetEntity("Shop Pedestal 8 16").GetComponent<ShopPedestalComponent>().SetWeapon(WeaponEnum.Iron_sword, Item.Iron_sword, _entityComponentSystem);
+            _entityComponentSystem.GetEntity("Shop Pedestal 10 16").GetComponent<ShopPedestalComponent>().SetWeapon(WeaponEnum.Simple_bow, Item.Simple_bow, _entityComponentSystem);
+            _entityComponentSystem.GetEntity("Shop Pedestal 12 16").GetComponent<ShopPedestalComponent>().SetWeapon(WeaponEnum.Fire_Staff, Item.Fire_Staff, _entityComponentSystem);
+            _entityComponentSystem.GetEntity("Shop Pedestal 14 16").GetComponent<ShopPedestalComponent>().SetWeapon(WeaponEnum.Crossbow, Item.Crossbow, _entityComponentSystem);
+            _entityComponentSystem.GetEntity("Shop Pedestal 16 16").GetComponent<ShopPedestalComponent>().SetWeapon(WeaponEnum.Dwarven_axe, Item.Dwarven_Axe, _entityComponentSystem);
+            _entityComponentSystem.GetEntity("Shop Pedestal 18 16").GetComponent<ShopPedestalComponent>().SetWeapon(WeaponEnum.Mage_Crossbow, Item.Mage_Crossbow, _entityComponentSystem);
 
             // This pedestal is tied to the "snail" collection rather than a plain price.
-            _entityComponentSystem.GetEntity("Shop Pedestal 51 16").GetComponent<ShopPedestalComponent>().SetCollectionWeapon(Weapon.WeaponEnum.SnailHeart, Item.SnailHeart, "snail", _entityComponentSystem);
+            _entityComponentSystem.GetEntity("Shop Pedestal 51 16").GetComponent<ShopPedestalComponent>().SetCollectionWeapon(WeaponEnum.SnailHeart, Item.SnailHeart, "snail", _entityComponentSystem);
 
             // Snails
             foreach (string collectible in collectiblesService.SearchByCollection("snail"))

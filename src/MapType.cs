@@ -9,5 +9,6 @@ namespace talvoVan {
         Charge,
         Collect,
         BossMap,
+        Lobby,
     }
 }

@@ -293,7 +293,7 @@ namespace talvoVan
                                 // Empty slots are skipped. Each weapon is created for the player
                                 // only to read its ItemEnum, and an item is spawned for it on
                                 // every press.
-                                if (weaponEnum != WeaponEnum.Empty)
+                                if (weaponEnum != WeaponEnum.Nothing)
                                 {
                                     var weapon = WeaponFactory.CreateWeapon(weaponEnum, playerComponent.Entity, false);
                                     ItemFactory.CreateItem(weapon.ItemEnum, pedestal.Position, -1000);

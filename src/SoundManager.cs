@@ -31,7 +31,7 @@ namespace talvoVan
 
         }
 
-        public static void LoadContent(ContentManager content)
+        public static void LoadContent(Microsoft.Xna.Framework.Content.ContentManager content)
         {
             _soundEffects = new Dictionary<SFX, SoundEffect>();
             _music = new Dictionary<Music, Song>();

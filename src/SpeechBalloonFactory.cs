@@ -24,7 +24,7 @@ namespace talvoVan
         public static Entity CreateRandomTalk(AI ai, int offsetX, int offsetY)
         {
             TextureAtlas emotes = GameMain.Instance.ContentManager.GetEmotes();
-            Entity entity = createBalloon(ai.Owner.Position + new Vector2(offsetX, offsetY), GameMain.Instance.Random.Next(emotes.RegionCount), false, out Sprite emote);
+            Entity entity = createBalloon(ai.Owner.Position + new Vector2(offsetX, offsetY), GameMain.Instance.Random.Next(5), false, out Sprite emote);
             entity.AttachComponent(new SpeechBalloonRandomTalkComponent(ai, emote));
             return entity;
         }

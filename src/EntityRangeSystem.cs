@@ -116,7 +116,7 @@ namespace talvoVan
             {
                 return;
             }
-            Vector2 centre = UpdateEntity.Position;
+            Vector2 centre = UpdateEntity.WorldPosition;
             List<EntityComponent> close = new List<EntityComponent>();
             List<EntityComponent> far = new List<EntityComponent>();
             foreach (EntityComponent component in _components)
@@ -126,8 +126,10 @@ namespace talvoVan
                 {
                     continue;
                 }
-                float x = Math.Abs(entity.Position.X - centre.X);
-                float y = Math.Abs(entity.Position.Y - centre.Y);
+                // World position, so entities placed relative to a parent count where they are.
+                Vector2 position = entity.WorldPosition;
+                float x = Math.Abs(position.X - centre.X);
+                float y = Math.Abs(position.Y - centre.Y);
                 bool always = _alwaysInRange.Contains(entity);
                 if (always || (x <= LongRange.Width && y <= LongRange.Height))
                 {

@@ -18,13 +18,13 @@ namespace talvoVan
         public static EntityComponentSystem EntityComponentSystem { get; set; }
 
         /// <summary>
-        /// A balloon over the talking AI's owner, offset by (offsetX, offsetY), showing a random
-        /// emote; SpeechBalloonRandomTalkSystem keeps it there while the AI talks.
+        /// A balloon showing a random emote, made a child of the talking AI's owner at
+        /// (offsetX, offsetY) from it, so it moves with the talker by itself.
         /// </summary>
         public static Entity CreateRandomTalk(AI ai, int offsetX, int offsetY)
         {
-            TextureAtlas emotes = GameMain.Instance.ContentManager.GetEmotes();
-            Entity entity = createBalloon(ai.Owner.Position + new Vector2(offsetX, offsetY), GameMain.Instance.Random.Next(5), false, out Sprite emote);
+            Entity entity = createBalloon(new Vector2(offsetX, offsetY), GameMain.Instance.Random.Next(5), false, out Sprite emote);
+            entity.Parent = ai.Owner;
             entity.AttachComponent(new SpeechBalloonRandomTalkComponent(ai, emote));
             return entity;
         }

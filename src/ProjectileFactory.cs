@@ -47,8 +47,9 @@ namespace talvoVan
             float side = Math.Min(atlas[0].Width, atlas[0].Height) * scale;
             entity.AttachComponent(new CollisionComponent(new Size2(side, side), true, 200));
 
-            // Weight 0 keeps gravity from pulling projectiles that fly straight.
-            PhysicsComponent physics = new PhysicsComponent(affectedByGravity ? 50 : 0, true, isBouncing);
+            // Weight 0 keeps gravity from pulling projectiles that fly straight; no falling-speed
+            // limit, so a shot keeps its speed.
+            PhysicsComponent physics = new PhysicsComponent(affectedByGravity ? 50 : 0, false, isBouncing);
             physics.VelocityX = direction.X * speed;
             physics.VelocityY = direction.Y * speed;
             entity.AttachComponent(physics);

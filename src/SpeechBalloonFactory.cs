@@ -18,13 +18,14 @@ namespace talvoVan
         public static EntityComponentSystem EntityComponentSystem { get; set; }
 
         /// <summary>
-        /// A balloon showing a random emote, made a child of the talking AI's owner at
-        /// (offsetX, offsetY) from it, so it moves with the talker by itself.
+        /// A balloon over the talking AI's owner, offset by (offsetX, offsetY), showing a random
+        /// emote; SpeechBalloonRandomTalkSystem keeps it at that offset while the AI talks.
         /// </summary>
         public static Entity CreateRandomTalk(AI ai, int offsetX, int offsetY)
         {
-            Entity entity = createBalloon(new Vector2(offsetX, offsetY), GameMain.Instance.Random.Next(5), false, out Sprite emote);
-            entity.Parent = ai.Owner;
+            Texture2D emotes = GameMain.Instance.ContentManager.GetEmotes().Texture;
+            int emoteIndex = GameMain.Instance.Random.Next((emotes.Width / 64) * (emotes.Height / 64));
+            Entity entity = createBalloon(ai.Owner.Position + new Vector2(offsetX, offsetY), emoteIndex, false, out Sprite emote);
             entity.AttachComponent(new SpeechBalloonRandomTalkComponent(ai, emote));
             return entity;
         }

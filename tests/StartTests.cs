@@ -1,0 +1,28 @@
+using Microsoft.Xna.Framework;
+using MonoGame.Extended.Entities;
+using Xunit;
+
+namespace talvoVan.Tests
+{
+    [Collection("game")]
+    public class StartTests
+    {
+        private readonly GameWindow _game;
+        public StartTests(GameWindow game) { _game = game; }
+
+        [Fact]
+        public void TheProgramOpensTheMainMenuOverItsLiveBackgroundLevel()
+        {
+            _game.OnGame(() => GameMain.Instance.StateManager.SetStateAndReinitialize(States.main_menu));
+            State menu = _game.Current;
+            Assert.IsType<MainMenuState>(menu);
+
+            Entity dwarf = _game.OnGame(() => GameWindow.Field<EntityComponentSystem>(menu, "_entityComponentSystem")
+                .GetEntity("Dwarf enemy 8 30"));
+            Vector2 start = _game.OnGame(() => dwarf.Position);
+            _game.Frames(60);
+            Assert.NotEqual(start.X, _game.OnGame(() => dwarf.Position.X));
+            Assert.Equal(1280, _game.OnGame(() => GameMain.Instance.GraphicsDevice.PresentationParameters.BackBufferWidth));
+        }
+    }
+}

@@ -19,12 +19,13 @@ namespace talvoVan
 
         /// <summary>
         /// A balloon over the talking AI's owner, offset by (offsetX, offsetY), showing a random
-        /// emote; SpeechBalloonRandomTalkSystem keeps it there while the AI talks.
+        /// emote; SpeechBalloonRandomTalkSystem keeps it at that offset while the AI talks.
         /// </summary>
         public static Entity CreateRandomTalk(AI ai, int offsetX, int offsetY)
         {
-            TextureAtlas emotes = GameMain.Instance.ContentManager.GetEmotes();
-            Entity entity = createBalloon(ai.Owner.Position + new Vector2(offsetX, offsetY), GameMain.Instance.Random.Next(emotes.RegionCount), false, out Sprite emote);
+            Texture2D emotes = GameMain.Instance.ContentManager.GetEmotes().Texture;
+            int emoteIndex = GameMain.Instance.Random.Next((emotes.Width / 64) * (emotes.Height / 64));
+            Entity entity = createBalloon(ai.Owner.Position + new Vector2(offsetX, offsetY), emoteIndex, false, out Sprite emote);
             entity.AttachComponent(new SpeechBalloonRandomTalkComponent(ai, emote));
             return entity;
         }

@@ -59,10 +59,11 @@ namespace talvoVan
         
         public override void Update(GameTime gameTime)
         {
-            // Tiles update first, then the grid, then the toolbar.
+            // The toolbar updates before the grid, so the grid reads this frame's MouseOverUI and
+            // a click that lands on the bar paints nothing.
+            _mapEditorBarControlSystem.Update(gameTime);
             _entityComponentSystem.Update(gameTime);
             _gridEntityComponentSystem.Update(gameTime);
-            _mapEditorBarControlSystem.Update(gameTime);
         }
 
         public override void Draw(GameTime gameTime)

@@ -74,35 +74,59 @@ namespace talvoVan.Tests
         public static T Field<T>(object o, string name) => (T)o.GetType()
             .GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
 
-        private static void XDoTool(string args)
+        public static void XDoTool(string args)
         {
             using (Process p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
                 p.WaitForExit();
         }
 
-        /// <summary>Presses a key (an X key name such as "f", "Escape", "space") for a few frames.</summary>
-        public void Key(string key, int frames = 3)
+        /// <summary>
+        /// Presses a key (an X key name such as "f", "Escape", "space") until the game has read it
+        /// down for the given number of frames, then lets it go until the game has read it up.
+        /// </summary>
+        public void Key(string key, int frames = 1)
         {
+            Keys k = KeyOf(key);
             XDoTool("keydown " + key);
+            WaitFor(() => Keyboard.GetState().IsKeyDown(k));
             Frames(frames);
             XDoTool("keyup " + key);
-            Frames(3);
+            WaitFor(() => Keyboard.GetState().IsKeyUp(k));
+            Frames(1);
         }
+
+        private static Keys KeyOf(string key) =>
+            key.Length == 1 && char.IsDigit(key[0]) ? Keys.D0 + (key[0] - '0')
+            : key == "space" ? Keys.Space : key == "BackSpace" ? Keys.Back : key == "Return" ? Keys.Enter
+            : (Keys)Enum.Parse(typeof(Keys), key, true);
 
         public void Type(string text)
         {
             foreach (char c in text) Key(c == ' ' ? "space" : c.ToString());
         }
 
-        /// <summary>Moves the pointer to (x, y) in the window and clicks a mouse button there.</summary>
+        /// <summary>
+        /// Moves the pointer to (x, y) in the window and clicks a mouse button there, each step
+        /// waiting until the game has read it (a slow frame can swallow a short press).
+        /// </summary>
         public void Click(float x, float y, int button = 1)
         {
             OnGame(() => Mouse.SetPosition((int)x, (int)y));
             Frames(3);
             XDoTool("mousedown " + button);
-            Frames(3);
+            WaitFor(() => ButtonOf(button).WasPressed);
             XDoTool("mouseup " + button);
-            Frames(3);
+            WaitFor(() => ButtonOf(button).WasReleased);
+        }
+
+        public static MouseInputData ButtonOf(int button) => button == 1
+            ? GameMain.Instance.InputManager.LeftMouseButton : GameMain.Instance.InputManager.RightMouseButton;
+
+        public void WaitFor(Func<bool> seen)
+        {
+            for (int i = 0; i < 600; i++)
+                if (OnGame(seen)) return;
+            throw new TimeoutException("the game did not read the input");
         }
 
         public void Dispose()

@@ -44,34 +44,7 @@ namespace talvoVan.Tests
         private void ClickButton(UI.Button button) =>
             Click(_game.OnGame(() => button.Position + new Vector2(button.Width / 2, button.Height / 2)));
 
-        /// <summary>
-        /// A real click at a window point: the pointer moves there, then the button goes down and up,
-        /// each step waiting until the game has read it (a slow frame can swallow a short press).
-        /// </summary>
-        private void Click(Vector2 at, int button = 1)
-        {
-            _game.OnGame(() => Mouse.SetPosition((int)at.X, (int)at.Y));
-            _game.Frames(3);
-            XDoTool("mousedown " + button);
-            WaitForButton(button, true);
-            XDoTool("mouseup " + button);
-            WaitForButton(button, false);
-        }
-
-        private void WaitForButton(int button, bool down)
-        {
-            for (int i = 0; i < 600; i++)
-            {
-                bool seen = _game.OnGame(() =>
-                {
-                    InputManager input = GameMain.Instance.InputManager;
-                    MouseInputData mouse = button == 1 ? input.LeftMouseButton : input.RightMouseButton;
-                    return down ? mouse.WasPressed : mouse.WasReleased;
-                });
-                if (seen) return;
-            }
-            throw new System.TimeoutException("the game did not read the mouse button");
-        }
+        private void Click(Vector2 at, int button = 1) => _game.Click(at.X, at.Y, button);
 
         [Fact]
         public void LeftClickPaintsTheChosenTileAndRightClickErasesIt()
@@ -149,10 +122,10 @@ namespace talvoVan.Tests
             Point window = _game.OnGame(() => GameMain.Instance.Window.ClientBounds.Location);
             _game.OnGame(() => Mouse.SetPosition(100, 400));
             _game.Frames(3);
-            _game.OnGame(() => XDoTool($"mousemove {window.X + onBar.X} {window.Y + onBar.Y} mousedown 1"));
-            WaitForButton(1, true);
-            XDoTool("mouseup 1");
-            WaitForButton(1, false);
+            _game.OnGame(() => GameWindow.XDoTool($"mousemove {window.X + onBar.X} {window.Y + onBar.Y} mousedown 1"));
+            _game.WaitFor(() => GameWindow.ButtonOf(1).WasPressed);
+            GameWindow.XDoTool("mouseup 1");
+            _game.WaitFor(() => GameWindow.ButtonOf(1).WasReleased);
 
             Assert.Null(Tile(editor, x, y));
         }
@@ -179,12 +152,6 @@ namespace talvoVan.Tests
                 Assert.NotNull(_game.OnGame(() => ((GameState)game).EntityComponentSystem.GetEntity("tile:X 12 Y 2")));
             }
             finally { File.Delete("Content/Maps/" + Scratch + ".maptiles"); }
-        }
-
-        private static void XDoTool(string args)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
-                p.WaitForExit();
         }
     }
 }

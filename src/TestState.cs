@@ -52,6 +52,7 @@ namespace talvoVan
             backgroundSprite.Rotation = 50;
             child.Position = new Vector2(10, 10);
             camera.LookAt(main.Position);
+            SoundManager.Camera = camera;
             // The instance loops, but Play is never called here, so the per-frame Apply3D only
             // sets spatial parameters.
             SoundEffect effect = GameMain.Instance.Content.Load<SoundEffect>("SFX/coin");

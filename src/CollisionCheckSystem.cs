@@ -24,8 +24,9 @@ namespace talvoVan
         public void Start()
         {
             _isWorking = true;
-            // A foreground thread, so until Stop is called it keeps the process alive.
+            // A background thread, so it does not keep the process alive after the game exits.
             Thread th = new Thread(update);
+            th.IsBackground = true;
             th.Start();
         }
 

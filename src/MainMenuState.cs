@@ -692,8 +692,8 @@ namespace talvoVan
                     value--;
                     SoundManager.SetMusicVolume(value);
                     _musicValue.Text = value.ToString();
-                    // The buttons only flip at the ends, so their starting state depends on the
-                    // loaded value, not on this handler.
+                    // The buttons only flip at the ends here; their starting state comes from the
+                    // loaded value (loadSoundOptions).
                     if (value == 0)
                     {
                         _musicDecreaseButton.IsActive = false;
@@ -1308,6 +1308,10 @@ namespace talvoVan
             // int, so the config values must be plain integers.
             _soundEffectValue.Text = sfx;
             _musicValue.Text = music;
+            _soundEffectDecreaseButton.IsActive = sfx != "0";
+            _soundEffectIncreaseButton.IsActive = sfx != "10";
+            _musicDecreaseButton.IsActive = music != "0";
+            _musicIncreaseButton.IsActive = music != "10";
         }
 
         private void saveSoundOptions()

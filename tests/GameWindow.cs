@@ -86,19 +86,13 @@ namespace talvoVan.Tests
         /// </summary>
         public void Key(string key, int frames = 1)
         {
-            Keys k = KeyOf(key);
             XDoTool("keydown " + key);
-            WaitFor(() => Keyboard.GetState().IsKeyDown(k));
+            WaitFor(() => Keyboard.GetState().GetPressedKeys().Length > 0);
             Frames(frames);
             XDoTool("keyup " + key);
-            WaitFor(() => Keyboard.GetState().IsKeyUp(k));
+            WaitFor(() => Keyboard.GetState().GetPressedKeys().Length == 0);
             Frames(1);
         }
-
-        private static Keys KeyOf(string key) =>
-            key.Length == 1 && char.IsDigit(key[0]) ? Keys.D0 + (key[0] - '0')
-            : key == "space" ? Keys.Space : key == "BackSpace" ? Keys.Back : key == "Return" ? Keys.Enter
-            : (Keys)Enum.Parse(typeof(Keys), key, true);
 
         public void Type(string text)
         {

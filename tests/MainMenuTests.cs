@@ -37,40 +37,16 @@ namespace talvoVan.Tests
 
         private void Press(string name) => Press(Button(name));
 
-        /// <summary>
-        /// Clicks the button in the window. Like Type, it holds the press until the game has seen
-        /// it: on a busy machine a short press can fall between two frames and be lost.
-        /// </summary>
         private void Press(TextButton button)
         {
             Vector2 at = _game.OnGame(() => button.Position);
-            _game.OnGame(() => Mouse.SetPosition((int)at.X, (int)at.Y));
-            _game.Frames(3);
-            Hold("mousedown 1", "mouseup 1", () => Mouse.GetState().LeftButton == ButtonState.Pressed);
+            _game.Click(at.X, at.Y);
         }
 
         /// <summary>Presses the keys (X key names, split by spaces) one after another.</summary>
         private void Type(string keys)
         {
-            foreach (string key in keys.Split(' '))
-                Hold("keydown " + key, "keyup " + key, () => Keyboard.GetState().GetPressedKeys().Length > 0);
-        }
-
-        private void Hold(string down, string up, Func<bool> isDown)
-        {
-            XDo(down);
-            Assert.True(WaitFor(isDown), "the game did not see " + down);
-            _game.Frames(2);
-            XDo(up);
-            Assert.True(WaitFor(() => !isDown()), "the game did not see " + up);
-            _game.Frames(2);
-        }
-
-        private bool WaitFor(Func<bool> seen)
-        {
-            for (int frame = 0; frame < 300; frame++)
-                if (_game.OnGame(seen)) return true;
-            return false;
+            foreach (string key in keys.Split(' ')) _game.Key(key);
         }
 
         /// <summary>Button i of a NumberValueButtons field: 0 the value, 1 "&lt;", 2 "&gt;".</summary>

@@ -134,7 +134,9 @@ namespace MonoGame.Extended.Entities
             Timed.Remove(entity);
             if (entity.Name != null && GetEntity(entity.Name) == entity) _named.Remove(entity.Name);
             foreach (var system in Systems.ToArray()) system.OnEntityDestroyed(entity);
-            foreach (var component in entity.Components.ToArray()) entity.DetachComponent(component);
+            // The systems let go of the components; the entity keeps them, so holders of it still read them.
+            foreach (var component in entity.Components.ToArray())
+                foreach (var system in Systems.ToArray()) system.OnComponentDetached(component);
         }
     }
 }

@@ -23,6 +23,7 @@ namespace talvoVan
         private const int FoldTime = 150;
 
         private EntityRangeSystem _entityRangeSystem;
+        private HashSet<Entity> _destroyed = new HashSet<Entity>();
         private Dictionary<SpeechBalloonRandomTalkComponent, Vector2> _offsets;
 
         public SpeechBalloonRandomTalkSystem(EntityRangeSystem entityRangeSystem)
@@ -42,6 +43,12 @@ namespace talvoVan
             base.OnComponentDetached(component);
         }
 
+        protected override void OnEntityDestroyed(Entity entity)
+        {
+            _destroyed.Add(entity);
+            base.OnEntityDestroyed(entity);
+        }
+
         public override void Update(GameTime gameTime)
         {
             int milliseconds = gameTime.ElapsedGameTime.Milliseconds;
@@ -50,7 +57,7 @@ namespace talvoVan
             foreach (var balloon in _entityRangeSystem.GetComponents<SpeechBalloonRandomTalkComponent>(false))
             {
                 Entity owner = balloon.AI.Owner;
-                if (!balloon.AI.IsInTalk || owner.GetComponent<EnemyComponent>() == null)
+                if (!balloon.AI.IsInTalk || _destroyed.Contains(owner))
                 {
                     finished.Add(balloon.Entity);
                     continue;

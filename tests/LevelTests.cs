@@ -70,31 +70,9 @@ namespace talvoVan.Tests
         private static bool Touch(Entity a, Entity b) =>
             a.GetComponent<CollisionComponent>().IsColliding(b.GetComponent<CollisionComponent>());
 
-        private static void XDoTool(string args)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
-                p.WaitForExit();
-        }
+        private void Hold(string key, InputType input, int frames = 1) => _game.Key(key, frames);
 
-        /// <summary>Holds a key until the game has seen it down for the given frames, then lets go.</summary>
-        private void Hold(string key, InputType input, int frames = 1)
-        {
-            XDoTool("keydown " + key);
-            Until(() => GameMain.Instance.InputManager[input].IsHeld);
-            _game.Frames(frames);
-            XDoTool("keyup " + key);
-            Until(() => !GameMain.Instance.InputManager[input].IsHeld);
-        }
-
-        private void Click(Vector2 at)
-        {
-            _game.OnGame(() => Mouse.SetPosition((int)at.X, (int)at.Y));
-            _game.Frames(3);
-            XDoTool("mousedown 1");
-            Until(() => GameMain.Instance.InputManager.LeftMouseButton.WasPressed);
-            XDoTool("mouseup 1");
-            Until(() => !GameMain.Instance.InputManager.LeftMouseButton.WasPressed);
-        }
+        private void Click(Vector2 at) => _game.Click(at.X, at.Y);
 
         [Fact]
         public void WalkingJumpingAndAttackingWorkThroughKeysAndMouse()

@@ -95,28 +95,9 @@ namespace talvoVan.Tests
             Wait(() => player.GetComponent<CollisionComponent>().IsColliding(target.GetComponent<CollisionComponent>()));
         }
 
-        private static void XDoTool(string args) => System.Diagnostics.Process.Start("xdotool", args).WaitForExit();
+        private void Press(string key, InputType input) => _game.Key(key);
 
-        /// <summary>A real key press, held until the game has seen it and released until the game has
-        /// seen that (a slow game may run several updates on one poll of the keyboard).</summary>
-        private void Press(string key, InputType input)
-        {
-            XDoTool("keydown " + key);
-            Wait(() => GameMain.Instance.InputManager[input].IsHeld);
-            XDoTool("keyup " + key);
-            Wait(() => !GameMain.Instance.InputManager[input].IsHeld);
-        }
-
-        /// <summary>A real left click at (x, y) in the window, seen by the game down and up.</summary>
-        private void Click(int x, int y)
-        {
-            _game.OnGame(() => Mouse.SetPosition(x, y));
-            _game.Frames(3);
-            XDoTool("mousedown 1");
-            Wait(() => GameMain.Instance.InputManager.LeftMouseButton.WasPressed);
-            XDoTool("mouseup 1");
-            Wait(() => !GameMain.Instance.InputManager.LeftMouseButton.WasPressed);
-        }
+        private void Click(int x, int y) => _game.Click(x, y);
 
         private List<string> Texts() => _game.OnGame(() => GameWindow.Field<IList>(TextInWorldSystem.Instance, "_list")
             .Cast<TextInWorldObject>().Select(t => t.Text).ToList());

@@ -6,21 +6,22 @@ using Microsoft.Xna.Framework.Graphics;
 using MonoGame.Extended;
 using MonoGame.Extended.Entities.Components;
 using MonoGame.Extended.Entities.Systems;
+using MonoGame.Extended.Particles;
 using MonoGame.Extended.Sprites;
 
 namespace talvoVan
 {
     /// <summary>
-    /// Draws every entity sprite (TransformableComponent of Sprite) through the camera with its own
-    /// SpriteBatch, begun and ended inside Draw. With a range system only the sprites of entities
-    /// in its close range are drawn.
+    /// Draws every entity sprite and particle emitter (TransformableComponent of Sprite or of
+    /// ParticleEmitter) through the camera with its own SpriteBatch, begun and ended inside Draw.
+    /// With a range system only those of entities in its close range are drawn.
     /// </summary>
     public class SpriteBatchSystem : ComponentSystem
     {
         private SpriteBatch _spriteBatch;
         private Camera2D _camera;
         private EntityRangeSystem _entityRangeSystem;
-        private List<TransformableComponent<Sprite>> _sprites;
+        private List<EntityComponent> _drawables;
 
         public SpriteSortMode SortMode { get; set; }
         public SamplerState SamplerState { get; set; }
@@ -31,38 +32,42 @@ namespace talvoVan
             _spriteBatch = new SpriteBatch(graphicsDevice);
             _camera = camera;
             _entityRangeSystem = entityRangeSystem;
-            _sprites = new List<TransformableComponent<Sprite>>();
+            _drawables = new List<EntityComponent>();
             SortMode = SpriteSortMode.Deferred;
         }
 
         protected override void OnComponentAttached(EntityComponent component)
         {
-            if (component is TransformableComponent<Sprite> sprite)
+            if (component is TransformableComponent<Sprite> || component is TransformableComponent<ParticleEmitter>)
             {
-                _sprites.Add(sprite);
+                _drawables.Add(component);
             }
             base.OnComponentAttached(component);
         }
 
         protected override void OnComponentDetached(EntityComponent component)
         {
-            if (component is TransformableComponent<Sprite> sprite)
-            {
-                _sprites.Remove(sprite);
-            }
+            _drawables.Remove(component);
             base.OnComponentDetached(component);
         }
 
         public override void Draw(GameTime gameTime)
         {
-            List<TransformableComponent<Sprite>> sprites = _entityRangeSystem != null
-                ? _entityRangeSystem.GetComponents<TransformableComponent<Sprite>>(false)
-                : _sprites;
+            List<EntityComponent> drawables = _entityRangeSystem != null
+                ? _entityRangeSystem.GetComponents<EntityComponent>(false)
+                : _drawables;
 
             _spriteBatch.Begin(SortMode, BlendState, SamplerState, transformMatrix: _camera.GetViewMatrix());
-            foreach (TransformableComponent<Sprite> sprite in sprites)
+            foreach (EntityComponent drawable in drawables)
             {
-                sprite.Target.Draw(_spriteBatch);
+                if (drawable is TransformableComponent<Sprite> sprite)
+                {
+                    sprite.Target.Draw(_spriteBatch);
+                }
+                else if (drawable is TransformableComponent<ParticleEmitter> emitter)
+                {
+                    emitter.Target.Draw(_spriteBatch);
+                }
             }
             _spriteBatch.End();
 

@@ -67,9 +67,22 @@ namespace talvoVan.Tests
             for (int i = 0; i < n; i++) OnGame(() => 0);
         }
 
-        public State Current => OnGame(() => (State)typeof(StateManager)
+        public State Current => OnGame(CurrentState);
+
+        private static State CurrentState() => (State)typeof(StateManager)
             .GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance)
-            .GetValue(GameMain.Instance.StateManager));
+            .GetValue(GameMain.Instance.StateManager);
+
+        /// <summary>
+        /// On the game's thread: (re)initializes the state and deinitializes the one left, as the
+        /// game's own switches do, so no left state keeps its workers running.
+        /// </summary>
+        public static void Enter(States state)
+        {
+            State old = CurrentState();
+            GameMain.Instance.StateManager.SetStateAndReinitialize(state);
+            if (old != null && old.StateEnum != state) old.Deinitialize();
+        }
 
         public static T Field<T>(object o, string name) => (T)o.GetType()
             .GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);

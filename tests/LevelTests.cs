@@ -42,7 +42,7 @@ namespace talvoVan.Tests
             _game.OnGame(() =>
             {
                 Session.MakeOneMapSession(map);
-                GameMain.Instance.StateManager.SetStateAndReinitialize(States.game);
+                GameWindow.Enter(States.game);
             });
             return AfterStartCutscene();
         }
@@ -110,7 +110,7 @@ namespace talvoVan.Tests
             {
                 Session.MakeOneMapSession("Lobby");
                 Session.Instance.World = World.Mine;
-                GameMain.Instance.StateManager.SetStateAndReinitialize(States.world_map);
+                GameWindow.Enter(States.world_map);
             });
             WorldMapState worldMap = (WorldMapState)_game.Current;
             Click(new Vector2(440, 600));

@@ -69,7 +69,7 @@ namespace talvoVan.Tests
             {
                 PlayerData.LoadPlayerData("LobbyTest");
                 Session.MakeOneMapSession(map);
-                GameMain.Instance.StateManager.SetStateAndReinitialize(States.game);
+                GameWindow.Enter(States.game);
             });
             WaitNoCutscene();
             return (GameState)_game.Current;

@@ -25,7 +25,7 @@ namespace talvoVan.Tests
 
         private void OpenMenu()
         {
-            _game.OnGame(() => GameMain.Instance.StateManager.SetStateAndReinitialize(States.main_menu));
+            _game.OnGame(() => GameWindow.Enter(States.main_menu));
             _menu = (MainMenuState)_game.Current;
         }
 
@@ -274,7 +274,7 @@ namespace talvoVan.Tests
                 {
                     GameMain.Instance.ContentManager = new ContentManager();
                     GameMain.Instance.ContentManager.LoadContent("Default");
-                    GameMain.Instance.StateManager.SetStateAndReinitialize(States.main_menu);
+                    GameWindow.Enter(States.main_menu);
                 });
             }
         }

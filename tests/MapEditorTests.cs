@@ -22,7 +22,7 @@ namespace talvoVan.Tests
             _game.OnGame(() =>
             {
                 Session.MakeOneMapSession(map);
-                GameMain.Instance.StateManager.SetStateAndReinitialize(States.map_creator);
+                GameWindow.Enter(States.map_creator);
             });
             return (MapCreatorState)_game.Current;
         }

@@ -26,11 +26,11 @@ namespace talvoVan.Tests
                     {
                         if (name == "MainMenu01")
                         {
-                            GameMain.Instance.StateManager.SetStateAndReinitialize(States.main_menu);
+                            GameWindow.Enter(States.main_menu);
                             return;
                         }
                         Session.MakeOneMapSession(name);
-                        GameMain.Instance.StateManager.SetStateAndReinitialize(States.game);
+                        GameWindow.Enter(States.game);
                     });
                     _game.Frames(20);
                     if (name == "MainMenu01")

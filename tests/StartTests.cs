@@ -13,7 +13,7 @@ namespace talvoVan.Tests
         [Fact]
         public void TheProgramOpensTheMainMenuOverItsLiveBackgroundLevel()
         {
-            _game.OnGame(() => GameMain.Instance.StateManager.SetStateAndReinitialize(States.main_menu));
+            _game.OnGame(() => GameWindow.Enter(States.main_menu));
             State menu = _game.Current;
             Assert.IsType<MainMenuState>(menu);
 

@@ -41,7 +41,7 @@ namespace talvoVan.Tests
                     .First(s => s.StateEnum == States.game);
                 if (game.Initialized) game.Deinitialize();
                 game.Initialized = false;
-                GameMain.Instance.StateManager.SetStateAndReinitialize(States.start_screen);
+                GameWindow.Enter(States.start_screen);
             });
             Assert.IsType<StartScreen>(_game.Current);
 
@@ -58,10 +58,10 @@ namespace talvoVan.Tests
             {
                 PlayerData.LoadPlayerData("Default");
                 Session.MakeOneMapSession("Tutorial");
-                GameMain.Instance.StateManager.SetStateAndReinitialize(States.game);
+                GameWindow.Enter(States.game);
             });
             Entity oldPlayer = Entity("Player");
-            _game.OnGame(() => GameMain.Instance.StateManager.SetStateAndReinitialize(States.thank_you_screen));
+            _game.OnGame(() => GameWindow.Enter(States.thank_you_screen));
             Assert.IsType<ThankYouState>(_game.Current);
 
             // Esc opens the feedback page and exits the game: left to a manual run.
@@ -78,7 +78,7 @@ namespace talvoVan.Tests
         [Fact]
         public void TestScreenKeysMoveTheSpriteAndPlaySound()
         {
-            _game.OnGame(() => GameMain.Instance.StateManager.SetStateAndReinitialize(States.test_state));
+            _game.OnGame(() => GameWindow.Enter(States.test_state));
             State test = Assert.IsType<TestState>(_game.Current);
             Entity main = _game.OnGame(() => GameWindow.Field<EntityComponentSystem>(test, "ecs").GetEntity("main"));
             float y = _game.OnGame(() => main.Position.Y);
@@ -104,7 +104,7 @@ namespace talvoVan.Tests
                 {
                     PlayerData.LoadPlayerData("Default");
                     Session.MakeOneMapSession("Tutorial");
-                    GameMain.Instance.StateManager.SetStateAndReinitialize(States.game);
+                    GameWindow.Enter(States.game);
                 });
                 UniqueMapMechanics tutorial = _game.OnGame(() =>
                     GameWindow.Field<UniqueMapMechanics>(CurrentState(), "_mapMechanics"));

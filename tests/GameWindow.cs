@@ -129,11 +129,12 @@ namespace talvoVan.Tests
         public static MouseInputData ButtonOf(int button) => button == 1
             ? GameMain.Instance.InputManager.LeftMouseButton : GameMain.Instance.InputManager.RightMouseButton;
 
-        public void WaitFor(Func<bool> seen)
+        /// <summary>Waits, a bounded number of frames, until the game shows what is awaited.</summary>
+        public void WaitFor(Func<bool> seen, string what = "the game did not read the input")
         {
             for (int i = 0; i < 600; i++)
                 if (OnGame(seen)) return;
-            throw new TimeoutException("the game did not read the input");
+            throw new TimeoutException(what);
         }
 
         public void Dispose()

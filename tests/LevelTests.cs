@@ -136,7 +136,7 @@ namespace talvoVan.Tests
 
             Assert.Same(worldMap, _game.Current);
             List<MapTile> tiles = GameWindow.Field<List<MapTile>>(worldMap, "_mapTiles");
-            _game.Frames(2);
+            _game.WaitFor(() => tiles[0].IsFinished, "the finished level's tile was not marked");
             Assert.True(tiles[0].IsFinished && !tiles[0].IsAvailable);
             Assert.True(tiles[1].IsAvailable && tiles[2].IsAvailable);
             Assert.False(tiles[3].IsAvailable);
@@ -172,6 +172,7 @@ namespace talvoVan.Tests
             var watch = new EachUpdate(() => lowest = Math.Max(lowest, player.Position.Y));
             _game.OnGame(() => { player.Position -= new Vector2(0, 400); GameMain.Instance.Components.Add(watch); });
             Until(() => physics.IsOnGround);
+            _game.WaitFor(() => player.Position.Y == 1920 - 96 && physics.VelocityY == 0, "the body did not come to rest on the tile");
             _game.Frames(10);
             _game.OnGame(() => GameMain.Instance.Components.Remove(watch));
 

@@ -156,8 +156,8 @@ namespace talvoVan.Tests
             State worldMap = _game.Current;
 
             _game.OnGame(() => Mouse.SetPosition(440, 600));
-            _game.Frames(5);
-            Assert.Equal("Find the crystal and bring\nit to the exit pedestal", _game.OnGame(() => GameWindow.Field<string>(worldMap, "_mapTarget")));
+            const string goal = "Find the crystal and bring\nit to the exit pedestal";
+            _game.WaitFor(() => GameWindow.Field<string>(worldMap, "_mapTarget") == goal, "hovering the tile showed no goal");
 
             Click(440, 600);
             Assert.IsType<GameState>(_game.Current);
@@ -180,8 +180,7 @@ namespace talvoVan.Tests
                 Session.Instance.MapFinished = true;
                 GameMain.Instance.StateManager.SetState(States.world_map);
             });
-            _game.Frames(5);
-            Assert.True(_game.OnGame(() => Tiles(worldMap)[0].IsFinished && Tiles(worldMap)[1].IsAvailable));
+            _game.WaitFor(() => Tiles(worldMap)[0].IsFinished && Tiles(worldMap)[1].IsAvailable, "the finished level's tiles were not updated");
 
             Click(440, 600);
             Assert.Same(worldMap, _game.Current);

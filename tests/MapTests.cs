@@ -32,7 +32,6 @@ namespace talvoVan.Tests
                         Session.MakeOneMapSession(name);
                         GameWindow.Enter(States.game);
                     });
-                    _game.Frames(20);
                     if (name == "MainMenu01")
                     {
                         Assert.IsType<MainMenuState>(_game.Current);
@@ -41,8 +40,8 @@ namespace talvoVan.Tests
 
                     GameState state = Assert.IsType<GameState>(_game.Current);
                     Assert.Equal(name, _game.OnGame(() => Session.Instance.CurrentMap.FileName));
-                    Assert.True(_game.OnGame(() => state.EntityComponentSystem.GetEntity("Player")
-                        .GetComponent<PhysicsComponent>().IsOnGround), name + ": the player is not on a floor");
+                    _game.WaitFor(() => state.EntityComponentSystem.GetEntity("Player")
+                        .GetComponent<PhysicsComponent>().IsOnGround, name + ": the player is not on a floor");
                 }
             }
             finally

@@ -20,8 +20,7 @@ namespace talvoVan.Tests
             Entity dwarf = _game.OnGame(() => GameWindow.Field<EntityComponentSystem>(menu, "_entityComponentSystem")
                 .GetEntity("Dwarf enemy 8 30"));
             Vector2 start = _game.OnGame(() => dwarf.Position);
-            _game.Frames(60);
-            Assert.NotEqual(start.X, _game.OnGame(() => dwarf.Position.X));
+            _game.WaitFor(() => dwarf.Position.X != start.X, "the background dwarf does not walk");
             Assert.Equal(1280, _game.OnGame(() => GameMain.Instance.GraphicsDevice.PresentationParameters.BackBufferWidth));
         }
     }

@@ -116,14 +116,12 @@ namespace talvoVan.Tests
                 Entity player = Entity("Player");
                 Entity hpTrigger = Entity("Trigger 37 12");
                 _game.OnGame(() => player.Position = hpTrigger.Position);
-                _game.Frames(3);
-                Assert.True(_game.OnGame(() => GameUISystem.Instance.HealthBarVisible));
+                _game.WaitFor(() => GameUISystem.Instance.HealthBarVisible, "Trigger 37 12 did not fire");
 
                 Entity endTrigger = Entity("Trigger 69 70");
                 _game.OnGame(() => player.Position = endTrigger.Position);
-                _game.Frames(3);
-                Assert.Same(GameWindow.Field<Cutscene>(tutorial, "_finalCutscene"),
-                    _game.OnGame(() => CutsceneSystem.Instance.Cutscene));
+                Cutscene final = GameWindow.Field<Cutscene>(tutorial, "_finalCutscene");
+                _game.WaitFor(() => CutsceneSystem.Instance.Cutscene == final, "Trigger 69 70 did not fire");
 
                 // The final cutscene's last action opens the KingCutscene, whose own ends in the Lobby.
                 UpdateUntilMap("KingCutscene");

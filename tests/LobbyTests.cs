@@ -86,13 +86,14 @@ namespace talvoVan.Tests
             Assert.True(_game.OnGame(done));
         }
 
-        /// <summary>Puts the player on the named entity, until the collision thread sees them touch.</summary>
-        private void PlacePlayerAt(GameState state, string name)
+        /// <summary>Puts the player on the named entity, until the collision thread sees them touch,
+        /// or until what the touch brings about (a trigger's cutscene can move the player off it).</summary>
+        private void PlacePlayerAt(GameState state, string name, Func<bool> until = null)
         {
             Entity player = _game.OnGame(() => state.EntityComponentSystem.GetEntity("Player"));
             Entity target = _game.OnGame(() => state.EntityComponentSystem.GetEntity(name));
             _game.OnGame(() => player.Position = target.Position);
-            Wait(() => player.GetComponent<CollisionComponent>().IsColliding(target.GetComponent<CollisionComponent>()));
+            Wait(until ?? (() => player.GetComponent<CollisionComponent>().IsColliding(target.GetComponent<CollisionComponent>())));
         }
 
         private void Press(string key, InputType input) => _game.Key(key);
@@ -197,9 +198,8 @@ namespace talvoVan.Tests
             WaitNoCutscene();
 
             // The trigger at the arena's doorway plays the mage's cutscene.
-            PlacePlayerAt(boss, "Trigger 33 15");
             object mage = _game.OnGame(() => GameWindow.Field<object>(boss, "_mapMechanics"));
-            Wait(() => GameWindow.Field<Entity>(mage, "_upperLaser") != null);
+            PlacePlayerAt(boss, "Trigger 33 15", () => GameWindow.Field<Entity>(mage, "_upperLaser") != null);
 
             _game.OnGame(() => GameWindow.Field<Entity>(mage, "_mage").GetComponent<EnemyComponent>().HP = 0);
             ExitPortalAI portal = _game.OnGame(() => (ExitPortalAI)boss.EntityComponentSystem.GetEntity("ExitPortal")

@@ -60,12 +60,7 @@ namespace talvoVan.Tests
 
         private static Entity Player(GameState game) => game.EntityComponentSystem.GetEntity("Player");
 
-        private void Until(Func<bool> condition, int frames = 600)
-        {
-            for (int i = 0; i < frames; i++)
-                if (_game.OnGame(condition)) return;
-            throw new TimeoutException("the game never got there");
-        }
+        private void Until(Func<bool> condition) => _game.WaitFor(condition, "the game never got there");
 
         private static bool Touch(Entity a, Entity b) =>
             a.GetComponent<CollisionComponent>().IsColliding(b.GetComponent<CollisionComponent>());

@@ -282,7 +282,7 @@ namespace talvoVan
             _misc.Add("throne_room_sky", TextureAtlas.Create("ThroneRoomSky", loadTextureFromPNG("Objects/ThroneRoomSky"), 828, 696));
             _misc.Add("cloud_01", TextureAtlas.Create("Cloud01", loadTextureFromPNG("Objects/Cloud01"), 156, 60));
             _misc.Add("cloud_02", TextureAtlas.Create("Cloud02", loadTextureFromPNG("Objects/Cloud02"), 140,76));
-            _misc.Add("cloud_03", TextureAtlas.Create("Cloud03", loadTextureFromPNG("Objects/Cloud01"), 172, 88));
+            _misc.Add("cloud_03", TextureAtlas.Create("Cloud03", loadTextureFromPNG("Objects/Cloud03"), 172, 88));
             _misc.Add("grappling_hook_chain", TextureAtlas.Create("Chain", loadTextureFromPNG("Projectiles/GrapplingHookChain"), 40, 40));
             
             _collectionSymbols.Add("snail", loadTextureFromPNG("GUI/Collectibles/Snail"));

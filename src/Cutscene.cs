@@ -38,10 +38,6 @@ namespace talvoVan
         public void Play()
         {
         
-            // Loads the first step before registering the cutscene, so Update always has an active
-            // step; an empty queue finishes at once.
-            getNextStep();
-
             CutsceneSystem.Instance.Cutscene = this;
             CutsceneSystem.Instance.IsCutscenePlayed = true;
             foreach(var actor in Actors)
@@ -61,6 +57,9 @@ namespace talvoVan
                 actor.GetComponent<PhysicsComponent>().VelocityX = 0;
             }
 
+            // Loads the first step after freezing the actors and before any Update, so Update
+            // always has an active step; an empty queue finishes at once and releases the actors.
+            getNextStep();
         }
 
         public void Update(GameTime gameTime)

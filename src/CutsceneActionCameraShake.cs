@@ -27,19 +27,20 @@ namespace talvoVan
         // The shake stops once _timer reaches _time. The followed entity is restored at that
         // moment.
         _timer += gameTime.ElapsedGameTime.Milliseconds;
-        if(_timer >= _time)
-        {
-          IsFinished = true;
-          CameraSystem.Instance.FollowedEntity = _followedEntity;
-        }
 
-        // This runs on the first update only, so the entity saved here is the one that gets
-        // restored at the end.
+        // This runs on the first update only, before the end check, so the entity saved here is
+        // the one that gets restored at the end.
         if(_stoppedFollowing == false)
         {
           _followedEntity = CameraSystem.Instance.FollowedEntity;
           _stoppedFollowing = true;
           CameraSystem.Instance.FollowedEntity = null;
+        }
+
+        if(_timer >= _time)
+        {
+          IsFinished = true;
+          CameraSystem.Instance.FollowedEntity = _followedEntity;
         }
 
         // Random.Next(60) - 30 gives an offset from -30 to 29 pixels. The offsets are never

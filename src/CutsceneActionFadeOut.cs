@@ -37,8 +37,7 @@ namespace talvoVan
 
 
   /// <summary>
-  /// Covers the screen in black at once. It never sets IsFinished here, so finishing depends on
-  /// base.Update.
+  /// Covers the screen in black at once and finishes on that update.
   /// </summary>
   public class CutsceneActionInstantFadeOut : CutsceneAction
   {
@@ -52,6 +51,7 @@ namespace talvoVan
       if(IsFinished == false)
       {
         CutsceneSystem.Instance.FadeOut.Alpha = 1;
+        IsFinished = true;
       }
 
       base.Update(gameTime);

@@ -61,13 +61,12 @@ namespace talvoVan
         }
       }
 
-      if (_hiding)
+      // Hiding waits while a new cutscene is set; that cutscene shows the bars again below.
+      if (_hiding && Cutscene == null)
       {
         _bars.Scale = _bars.Scale + new Vector2(0, 25f * gameTime.ElapsedGameTime.Milliseconds / 1000f);
 
 
-        // The cutscene is cleared a second time here because a new one may have been assigned
-        // while the bars were hiding.
         if (_bars.Scale.Y >= GameMain.Instance.ScreenHeight / 15)
         {
           _hiding = false;
@@ -80,10 +79,12 @@ namespace talvoVan
 
       if(Cutscene != null)
       {
-        // When a new cutscene appears, the bars start showing and the mouse is hidden.
-        if (_hidden)
+        // When a new cutscene appears, the bars start showing, from where they are if they were
+        // still hiding, and the mouse is hidden.
+        if (_hidden || _hiding)
         {
           _showing = true;
+          _hiding = false;
           GameMain.Instance.IsMouseVisible = false;
           _hidden = false;
           _bars.IsVisible = true;

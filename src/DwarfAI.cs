@@ -154,8 +154,7 @@ namespace talvoVan
         /// </summary>
         void talkUpdate(GameTime gameTime)
         {
-            // After this block TalkDwarf is null, but the timer code below still runs. If TalkTime
-            // is also above 10000 in the same tick, TalkDwarf is read while null.
+            // A found target ends the talk at once, so the timer below is not run on it.
             if (Target != null)
             {
                 IsInTalk = false;
@@ -164,6 +163,7 @@ namespace talvoVan
                 dwarf.TalkDwarf = null;
                 dwarf.Target = Target;
                 TalkDwarf = null;
+                return;
             }
             TalkTime += gameTime.ElapsedGameTime.Milliseconds;
 

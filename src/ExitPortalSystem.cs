@@ -42,7 +42,7 @@ namespace talvoVan
         /// <summary>
         /// Search: 0 floating, 1 following the player, 2 delivered. Rush: 0 floating, 1 travelling
         /// along waypoints, 2 delivered. Charge: 0 dim setup, 1 floating, 2 following, 3 moving to
-        /// a charger or delivered.
+        /// a charger, 4 delivered.
         /// </summary>
         private int _crystalState;
 
@@ -284,7 +284,8 @@ namespace talvoVan
 
                         case 1:
                             Vector2 crystalVector = _crystal.Position;
-                            Vector2 waypointVector = _targetWaypoint.Position;
+                            // With no waypoint left, the crystal heads for the pedestal.
+                            Vector2 waypointVector = _targetWaypoint == null ? _pedestal.Position : _targetWaypoint.Position;
 
                             if (Math.Abs(crystalVector.X - waypointVector.X) < 50 && Math.Abs(crystalVector.Y - waypointVector.Y) < 50)
                             {
@@ -298,7 +299,7 @@ namespace talvoVan
                                 _entityManager.Waypoints.Remove(_targetWaypoint);
                                 _targetWaypoint.Destroy(0);
 
-                                // This returns null once the list is empty.
+                                // This returns null once the list is empty; the pedestal is next.
                                 _targetWaypoint = searchForClosestWaypoint();
                             }
                             else
@@ -471,7 +472,7 @@ namespace talvoVan
                             // charges. Getting close with less power has no effect.
                             if (Vector2.Distance(crystalVector, pedestalVector) < 300 && _crystalPower == 3)
                             {
-                                _crystalState = 3;
+                                _crystalState = 4;
 
                                 _crystal.Destroy(0);
 

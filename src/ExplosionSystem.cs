@@ -75,6 +75,8 @@ namespace talvoVan
                 }
                 foreach (var item in destroyableToDestroy)
                 {
+                    // Taken off the list, so a later explosion in this frame does not break it again.
+                    destroyableComponents.Remove(item);
                     foreach (var item2 in item.Content)
                     {
                         // Each dropped item lands within −50..+49 px of the destroyable on both

@@ -15,6 +15,7 @@ namespace talvoVan
         private int _projectileTimer;
         private AnimatedSprite _sprite;
         private bool _initAnimation;
+        private bool _despawning;
         private bool _isFacingLeft;
         private Entity _portal;
 
@@ -45,7 +46,7 @@ namespace talvoVan
             } else
             {
                 _projectileTimer += gameTime.ElapsedGameTime.Milliseconds;
-                 if(_projectileTimer > 100) //Projectile spawn speed
+                 if(_projectileTimer > 100 && !_despawning) //Projectile spawn speed
                 {
                     _projectileTimer = 0;
 
@@ -69,10 +70,11 @@ namespace talvoVan
                     SoundManager.PlaySFX(SFX.Fireball_cast, Entity.Position);
                 }
 
-                // Nothing stops this branch running again on later frames while the entity is
-                // still being destroyed.
-                if(_timer > 3000) //Spawn time
+                // Runs once: the despawn plays and no more fireballs come while the entity is
+                // being destroyed.
+                if(_timer > 3000 && !_despawning) //Spawn time
                 {
+                    _despawning = true;
                     _sprite.Play("despawn");
                     _portal.Destroy(0.5f);
                 }

@@ -328,7 +328,8 @@ namespace talvoVan
 
                     // Both checks run in the same frame, so pressing Menu and WeaponInfo together
                     // ends in the menu state.
-                    if (inputManager[InputType.WeaponInfo].IsPressed)
+                    // A dead player has no weapon to show.
+                    if (inputManager[InputType.WeaponInfo].IsPressed && _entityComponentSystem.GetEntity("Player") != null)
                     {
                         _weaponInfoSystem.SetWeapon(_entityComponentSystem.GetEntity("Player").GetComponent<PlayerComponent>().ActiveWeapon.WeaponEnum);
                         _menuState = MenuState.weapon_info;
@@ -424,9 +425,9 @@ namespace talvoVan
                         {
                             // Returning to the lobby goes through the death path: the huge hit
                             // drops HP to zero so the next frame runs the normal death and coin
-                            // transfer.
+                            // transfer. A player already dead is on that path.
                             _entityComponentSystem.GetEntity("Player")
-                                .GetComponent<PlayerComponent>()
+                                ?.GetComponent<PlayerComponent>()
                                 .GetHit(9001, 0);
                             _menuState = MenuState.off;
                         }

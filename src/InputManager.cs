@@ -317,8 +317,8 @@ namespace talvoVan
 
             int scrollwheelValue = _mouseState.ScrollWheelValue;
 
-            // A change sets only one flag and leaves the other as it was; both are cleared only on
-            // a frame with no scroll change.
+            // A change sets its own flag and clears the other; both are cleared on a frame with no
+            // scroll change.
             if (scrollwheelValue == _oldScrollWheelValue)
             {
                 _scrolledDown = false;
@@ -327,10 +327,12 @@ namespace talvoVan
             else if (scrollwheelValue > _oldScrollWheelValue)
             {
                 _scrolledUp = true;
+                _scrolledDown = false;
             }
             else
             {
                 _scrolledDown = true;
+                _scrolledUp = false;
             }
 
             _oldScrollWheelValue = scrollwheelValue;

@@ -1376,9 +1376,9 @@ namespace talvoVan
                 index++;
                 
                 // Pages hold five entries each: rows 1 to 5 sit at y offsets -180, -110, -40, 30
-                // and 100 from the centre. After the fifth entry a new page is opened right away,
-                // so exactly 5, 10, 15 and so on entries leave a trailing empty page that the
-                // scroll-down button can still reach.
+                // and 100 from the centre. After the fifth entry a new page is opened right away;
+                // one left empty at the end is removed below, so the scroll-down button never
+                // reaches a blank page.
                 if (index == 6)
                 {
                     key++;
@@ -1386,6 +1386,8 @@ namespace talvoVan
                     index = 1;
                 }
             }
+            if (key > 1 && _languageTextButtons[key].Count == 0)
+                _languageTextButtons.Remove(key);
         }
 
         private void loadTexturePacks()
@@ -1419,6 +1421,8 @@ namespace talvoVan
                     index = 1;
                 }
             }
+            if (key > 1 && _texturePackTextButtons[key].Count == 0)
+                _texturePackTextButtons.Remove(key);
         }
 
         private void loadCharacters()
@@ -1458,6 +1462,8 @@ namespace talvoVan
                     index = 1;
                 }
             }
+            if (key > 1 && _characterButtons[key].Count == 0)
+                _characterButtons.Remove(key);
         }
 
         private void changeLanguage(string language)
@@ -1648,8 +1654,8 @@ namespace talvoVan
         }
 
         /// <summary>
-        /// Rebuilds the three clothing sprites. Re-adding them puts them after the hair in the
-        /// list, so clothing is now drawn over the hair.
+        /// Rebuilds the three clothing sprites. They go back in just before the hair, so the hair
+        /// is still drawn on top.
         /// </summary>
         private void updateOutfit()
         {
@@ -1688,9 +1694,7 @@ namespace talvoVan
             _boots.Scale = new Vector2(0.75f);
             _top.Scale = new Vector2(0.75f);
 
-            _characterPreviewSprites.Add(_top);
-            _characterPreviewSprites.Add(_bottom);
-            _characterPreviewSprites.Add(_boots);
+            _characterPreviewSprites.InsertRange(_characterPreviewSprites.IndexOf(_hair), new List<Sprite> { _bottom, _boots, _top });
 
         }
 

@@ -45,10 +45,10 @@ namespace talvoVan
       ScaleMax = scaleMax;
 
       //color of particles
-      HslColorMin = new HslColor(0, 0f, 60f);
-      // The hue spans the full 0 to 360 range, saturation 0 to 100, and lightness 60 to 80, so
+      HslColorMin = new HslColor(0, 0f, 0.6f);
+      // The hue spans the full 0 to 360 range, saturation 0 to 1, and lightness 0.6 to 0.8, so
       // particles come out in varied light colours.
-      HslColorMax = new HslColor(360, 100f, 80f); 
+      HslColorMax = new HslColor(360, 1f, 0.8f); 
     }
   }
 }

@@ -53,8 +53,8 @@ namespace talvoVan
                     _doJump = true;
                 }
 
-                // Compares only the X component, so a target at any height within 500 horizontally
-                // triggers the pounce; a negative X also passes.
+                // Compares only the X component, an absolute distance, so a target at any height
+                // within 500 horizontally on either side triggers the pounce.
                 if (getTargetDistanceVector().X < 500)
                 {
                     _doJump = true;

@@ -124,7 +124,8 @@ namespace talvoVan
                     // attenuation.
                     source3.Position = new Vector3(0, 0, dist) / _soundEffect3DScale;
                     soundEffectInstance.Play();
-                    // Apply3D comes after Play here; keep the two together when editing.
+                    // Apply3D comes after Play: on DesktopGL it does nothing until Play has given
+                    // the instance its sound source.
                     soundEffectInstance.Apply3D(audioListener, source3);
                 }
 

@@ -117,7 +117,7 @@ namespace talvoVan
 
         public override void Deinitialize()
         {
-            
+            _effectInstance.Dispose();
         }
     }
 }

@@ -51,9 +51,9 @@ namespace talvoVan
                 // live projectiles; later frames do nothing because preparing is cleared.
                 if (_timer > 1000)
                 {
-                    // Destroyed here but the field keeps its reference, so OnQuitOfAction calls
-                    // Destroy on it a second time.
+                    // Cleared once destroyed, so OnQuitOfAction does not destroy it again.
                     _bomb.Destroy();
+                    _bomb = null;
 
                     if (_isDirectionLeft)
                     {
@@ -68,12 +68,12 @@ namespace talvoVan
                     }
                     else
                     {
-                        // Mirror of the left branch with the aim offset flipped to (30, 30).
-                        ProjectileFactory.CreateProjectile(Projectile.Bomb, _ownerAI.Owner.Position, _ownerAI.Owner.Position + new Vector2(30, 30),
+                        // Mirror of the left branch with the aim offset flipped to (30, -30).
+                        ProjectileFactory.CreateProjectile(Projectile.Bomb, _ownerAI.Owner.Position, _ownerAI.Owner.Position + new Vector2(30, -30),
                             800f, 0, 0, true, true, 3000, false, true, 3f);
-                        ProjectileFactory.CreateProjectile(Projectile.Bomb, _ownerAI.Owner.Position, _ownerAI.Owner.Position + new Vector2(30, 30),
+                        ProjectileFactory.CreateProjectile(Projectile.Bomb, _ownerAI.Owner.Position, _ownerAI.Owner.Position + new Vector2(30, -30),
                             1400f, 0, 0, true, true, 3000, false, true, 3f);
-                        ProjectileFactory.CreateProjectile(Projectile.Bomb, _ownerAI.Owner.Position, _ownerAI.Owner.Position + new Vector2(30, 30),
+                        ProjectileFactory.CreateProjectile(Projectile.Bomb, _ownerAI.Owner.Position, _ownerAI.Owner.Position + new Vector2(30, -30),
                               2000f, 0, 0, true, true, 3000, false, true, 3f);
                     }
 

@@ -130,8 +130,8 @@ namespace talvoVan
         }
 
         /// <summary>
-        /// The crossbow is null-checked, but the destruction area is not; quitting before
-        /// preparation finished would dereference a null area.
+        /// Both only exist once preparation is over, so each is null-checked; quitting while
+        /// preparing leaves nothing to destroy.
         /// </summary>
         protected override void OnQuitOfAction()
         {
@@ -141,7 +141,11 @@ namespace talvoVan
                 _crossbow = null;
             }
 
-            _groundDestructionArea.Destroy();
+            if (_groundDestructionArea != null)
+            {
+                _groundDestructionArea.Destroy();
+                _groundDestructionArea = null;
+            }
         }
     }
 }

@@ -97,8 +97,8 @@ namespace talvoVan
                     weapon.WeaponSprite = new MonoGame.Extended.Sprites.Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.Fire_Staff));
                     // The staff starts with a full mana pool; ManaRegenTime is 10000 ms between
                     // refills, with the timer starting from zero.
-                    weapon.Mana = 10;
                     weapon.MaxMana = 10;
+                    weapon.Mana = 10;
                     weapon.ManaRegenTime = 10000;
                     weapon.ManaRegenTimer = 0;
                     weapon.BaseDamage = 30;
@@ -218,8 +218,8 @@ namespace talvoVan
                     weapon.SpriteOrigin = new Microsoft.Xna.Framework.Vector2(30, 25);
                     weapon.ItemEnum = Item.SnailHeart;
                     weapon.WeaponSprite = new MonoGame.Extended.Sprites.Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.SnailHeart));
-                    weapon.Mana = 1;
                     weapon.MaxMana = 1;
+                    weapon.Mana = 1;
                     weapon.ManaRegenTime = 25000;
                     weapon.ManaRegenTimer = 0;
                     // This effect receives the weapon as well as the player, unlike the other

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using MonoGame.Extended.Entities;
@@ -50,7 +51,6 @@ namespace talvoVan.Tests
         private GameState AfterStartCutscene()
         {
             GameState game = (GameState)_game.Current;
-            // A cutscene played before the bars of the last one are hidden is dropped (CutsceneSystem).
             Until(() => !Player(game).GetComponent<PlayerComponent>().IsBeingActor
                 && GameWindow.Field<bool>(CutsceneSystem.Instance, "_hidden"));
             // Keys go to the window under the pointer.
@@ -241,6 +241,110 @@ namespace talvoVan.Tests
             Assert.Equal(1, _game.OnGame(projectiles));
             Assert.Equal(75, _game.OnGame(() => hero.HP));
             Assert.Equal(0, _game.OnGame(() => hero.Bombs + hero.Potions));
+        }
+
+        [Fact]
+        public void AnInstantFadeOutStepEndsAndACutscenePlayedWhileTheBarsHidePlaysThrough()
+        {
+            GameState game = Play("MinesSearch01");
+            Entity player = _game.OnGame(() => Player(game));
+            Cutscene blackOut = _game.OnGame(() =>
+            {
+                var cutscene = new Cutscene();
+                cutscene.Actors.Add(player);
+                cutscene.AddAction(new CutsceneActionWait(1500));
+                cutscene.AddAction(new CutsceneActionInstantFadeOut());
+                cutscene.Play();
+                return cutscene;
+            });
+            Until(() => blackOut.IsFinished);
+
+            Until(() => GameWindow.Field<bool>(CutsceneSystem.Instance, "_hiding"));
+            Cutscene fadeIn = _game.OnGame(() =>
+            {
+                var cutscene = new Cutscene();
+                cutscene.Actors.Add(player);
+                cutscene.AddAction(new CutsceneActionFadeIn(1500));
+                cutscene.Play();
+                return cutscene;
+            });
+            Until(() => fadeIn.IsFinished && !player.GetComponent<PlayerComponent>().IsBeingActor);
+        }
+
+        [Fact]
+        public void ATalkingDwarfThatSpotsThePlayerAsItsTalkRunsOutHandsThePlayerToItsPartner()
+        {
+            GameState game = Play("MinesSearch01");
+            var (talker, partner, player) = _game.OnGame(() =>
+            {
+                Entity hero = Player(game);
+                DwarfAI Dwarf(float dx)
+                {
+                    Entity dwarf = game.EntityFactory.CreateEnemyTile(0, 0, TileEnum.dwarf_soldier);
+                    dwarf.Position = hero.Position + new Vector2(dx, 0);
+                    dwarf.GetComponent<AnimatedPhysicsComponent>().IsTurnedLeft = false;
+                    return (DwarfAI)dwarf.GetComponent<EnemyComponent>().AI;
+                }
+                DwarfAI first = Dwarf(-300), second = Dwarf(-500);
+                first.IsInTalk = second.IsInTalk = true;
+                first.TalkDwarf = second.Owner;
+                second.TalkDwarf = first.Owner;
+                first.TalkTime = 9500;
+                // The talk's last 600 ms: the look ahead finds the player.
+                first.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(600)));
+                return (first, second, hero);
+            });
+            Assert.False(talker.IsInTalk || partner.IsInTalk);
+            Assert.Null(talker.TalkDwarf);
+            Assert.Same(player, partner.Target);
+        }
+
+        private ExitPortalAI Portal(GameState game) => _game.OnGame(() =>
+            (ExitPortalAI)game.EntityComponentSystem.GetEntity("ExitPortal").GetComponent<EntityUpdateAIComponent>().UpdateAI);
+
+        [Fact]
+        public void OnARushMapWithNoWaypointsLeftTheCrystalTravelsToThePedestalAndOpensThePortal()
+        {
+            GameState game = Play("MinesRush01");
+            Entity player = _game.OnGame(() => Player(game));
+            Entity crystal = _game.OnGame(() => game.EntityComponentSystem.GetEntity("ExitCrystal"));
+            _game.OnGame(() => GameWindow.Field<EntityManager>(game, "_entityManager").Waypoints.Clear());
+
+            // The player touches the crystal and keeps inside its safe zone.
+            var follow = new EachUpdate(() => player.Position = crystal.Position);
+            _game.OnGame(() => GameMain.Instance.Components.Add(follow));
+            ExitPortalAI portal = Portal(game);
+            Until(() => portal.IsOn);
+            _game.OnGame(() => GameMain.Instance.Components.Remove(follow));
+        }
+
+        [Fact]
+        public void OnAChargeMapTheCrystalChargedAtThreeChargersOpensThePortalAndStaysOnThePedestal()
+        {
+            GameState game = Play("MinesCharge01");
+            Entity player = _game.OnGame(() => Player(game));
+            Entity crystal = _game.OnGame(() => game.EntityComponentSystem.GetEntity("ExitCrystal"));
+            List<Entity> chargers = _game.OnGame(() =>
+                GameWindow.Field<EntityManager>(game, "_entityManager").ChargingCrystals.OrderBy(c => c.Position.X).ToList());
+            Vector2 at = _game.OnGame(() => crystal.Position);
+            var stand = new EachUpdate(() => { player.Position = at; player.GetComponent<PlayerComponent>().HP = 100; });
+            _game.OnGame(() => GameMain.Instance.Components.Add(stand));
+
+            // The crystal follows the player to each charger in turn, and is charged there.
+            _game.Frames(5);
+            foreach (Entity charger in chargers)
+            {
+                at = _game.OnGame(() => charger.Position);
+                Until(() => !GameWindow.Field<EntityManager>(game, "_entityManager").ChargingCrystals.Contains(charger));
+            }
+            at = _game.OnGame(() => game.EntityComponentSystem.GetEntity("ExitPedestal").Position);
+            ExitPortalAI portal = Portal(game);
+            Until(() => portal.IsOn);
+
+            Vector2 delivered = _game.OnGame(() => crystal.Position);
+            _game.Frames(60);
+            _game.OnGame(() => GameMain.Instance.Components.Remove(stand));
+            Assert.Equal(delivered, _game.OnGame(() => crystal.Position));
         }
     }
 }

@@ -3,8 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using MonoGame.Extended.Entities;
+using MonoGame.Extended.Entities.Components;
+using MonoGame.Extended.Entities.Systems;
 using talvoVan.UI;
 using Xunit;
 
@@ -75,8 +78,7 @@ namespace talvoVan.Tests
             return (GameState)_game.Current;
         }
 
-        /// <summary>Until the cutscene is over and its bars are gone (a cutscene started while
-        /// they hide is dropped with them).</summary>
+        /// <summary>Until the cutscene is over and its bars are gone.</summary>
         private void WaitNoCutscene() => Wait(() => CutsceneSystem.Instance.Cutscene == null
             && GameWindow.Field<bool>(CutsceneSystem.Instance, "_hidden"));
 
@@ -187,6 +189,29 @@ namespace talvoVan.Tests
             Assert.Same(worldMap, _game.Current);
         }
 
+        /// <summary>Records the flight of each bomb the mage throws as it is made.</summary>
+        private class BombThrows : ComponentSystem
+        {
+            public readonly List<Vector2> Velocities = new List<Vector2>();
+            protected override void OnComponentAttached(EntityComponent component)
+            {
+                if (component is ProjectileComponent bomb && bomb.Projectile == Projectile.Bomb && bomb.IsEnemy)
+                {
+                    PhysicsComponent physics = bomb.Entity.GetComponent<PhysicsComponent>();
+                    Velocities.Add(new Vector2(physics.VelocityX, physics.VelocityY));
+                }
+            }
+        }
+
+        /// <summary>Makes the mage's AI start the named attack next: its cooldown is over, the others' just began.</summary>
+        private static void StartAttack(AI mage, string attack)
+        {
+            mage.CurrentAction?.StopAction();
+            foreach (string name in new[] { "_boltsAction", "_jumpAction", "_bombsAction" })
+                typeof(AIAction).GetField("_cooldownTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(GameWindow.Field<AIAction>(mage, name), name == attack ? 1000000 : 0);
+        }
+
         [Fact]
         public void BossAtZeroHPOpensThePortalAndTheFinishedWorldIsCashedOutIntoTheSave()
         {
@@ -200,8 +225,24 @@ namespace talvoVan.Tests
             // The trigger at the arena's doorway plays the mage's cutscene.
             object mage = _game.OnGame(() => GameWindow.Field<object>(boss, "_mapMechanics"));
             PlacePlayerAt(boss, "Trigger 33 15", () => GameWindow.Field<Entity>(mage, "_upperLaser") != null);
+            EnemyComponent theMage = _game.OnGame(() => GameWindow.Field<Entity>(mage, "_mage").GetComponent<EnemyComponent>());
+            Wait(() => !theMage.AI.IsBeingActor);
 
-            _game.OnGame(() => GameWindow.Field<Entity>(mage, "_mage").GetComponent<EnemyComponent>().HP = 0);
+            // Facing right, the mage throws his three bombs up and to the right, as he throws them up and to the left.
+            var throws = new BombThrows();
+            _game.OnGame(() =>
+            {
+                boss.EntityComponentSystem.RegisterSystem(throws);
+                theMage.Entity.GetComponent<AnimatedPhysicsComponent>().IsTurnedLeft = false;
+                StartAttack(theMage.AI, "_bombsAction");
+            });
+            Wait(() => throws.Velocities.Count == 3);
+            Assert.All(throws.Velocities, v => Assert.True(v.X > 0 && v.Y < 0, "a bomb thrown at " + v));
+
+            // Killed while he gets ready to leap, he dies, and the portal opens.
+            _game.OnGame(() => StartAttack(theMage.AI, "_jumpAction"));
+            Wait(() => theMage.AI.CurrentAction == GameWindow.Field<AIAction>(theMage.AI, "_jumpAction"));
+            _game.OnGame(() => theMage.GetHit(theMage.HP, 0, false));
             ExitPortalAI portal = _game.OnGame(() => (ExitPortalAI)boss.EntityComponentSystem.GetEntity("ExitPortal")
                 .GetComponent<EntityUpdateAIComponent>().UpdateAI);
             Wait(() => portal.IsOn);
@@ -263,6 +304,13 @@ namespace talvoVan.Tests
                 player.Money = 250;
                 player.GetHit(player.HP, 0);
             });
+            // Before the game-over screen: the weapon card key, then Esc, return to the lobby, Yes.
+            Wait(() => level.EntityComponentSystem.GetEntity("Player") == null);
+            Press("i", InputType.WeaponInfo);
+            Press("Escape", InputType.Menu);
+            Click(640, 360);
+            Assert.Equal("menu_return_to_lobby", Menu(level));
+            Click(570, 460);
             Wait(() => Menu(level) == "game_over");
             TextButton cont = _game.OnGame(() => GameWindow.Field<TextButton>(level, "_continueButton"));
             Wait(() => cont.IsActive);

@@ -79,6 +79,9 @@ namespace talvoVan.Tests
                 Press("_newGameButton");
                 Press("_charactersNewCharacterButton");
                 Press("_femaleButton");
+                // At the first style the "<" arrow is off, so the style stays 1.
+                Press(ValueButton("_hairType", 1));
+                Assert.Equal("1", ValueButton("_hairType", 0).Text);
                 Press(ValueButton("_hairType", 2));
                 Press("_createCharacterAcceptButton");
                 Type("t e s s space 7");

@@ -153,5 +153,25 @@ namespace talvoVan.Tests
             }
             finally { File.Delete("Content/Maps/" + Scratch + ".maptiles"); }
         }
+
+        [Fact]
+        public void GenerateLeavesTheChosenTileToPaintAndTheTopStripShowsTheBarEvenAsItHides()
+        {
+            MapCreatorState editor = OpenEditor("MinesSearch01");
+            BarControlSystem bar = GameWindow.Field<BarControlSystem>(editor, "_mapEditorBarControlSystem");
+            MapCreatorTileButton gems = _game.OnGame(() =>
+                GameWindow.Field<List<MapCreatorTileButton>>(bar, "_tileButtons").Find(b => b.TileEnum == TileEnum.gems_blue));
+            ClickButton(gems);
+            ClickOption(editor, 3);
+            _game.OnGame(() => editor.EntityComponentSystem.GetEntity("tile X: 3 Y: 4")?.Destroy());
+            Click(CellOnScreen(editor, 3, 4));
+            Assert.Equal(TileEnum.gems_blue, Tile(editor, 3, 4));
+
+            // The strip at the bar's foot hides it; the top strip, clicked as it slides up, brings it back.
+            Click(new Vector2(640, bar.BarHeight - 3));
+            Assert.True(_game.OnGame(() => bar.IsBarHidden));
+            Click(new Vector2(640, 3));
+            _game.WaitFor(() => !bar.IsBarHidden, "the bar stayed hidden");
+        }
     }
 }

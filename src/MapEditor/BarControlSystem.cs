@@ -193,7 +193,8 @@ namespace talvoVan.MapEditor {
                 }
                 if (_optionsButtons[3].IsMouseOver && _inputManager.LeftMouseButton.IsPressed) {
                     // Fills the 75×75 grid: each cell has a one-in-three chance of ground,
-                    // one-in-three of solid ground, and one-in-three of staying as it was.
+                    // one-in-three of solid ground, and one-in-three of staying as it was. The tile
+                    // to paint goes back to the selected one afterwards.
                     for (int x = 0; x < 75; x++) {
                         for (int y = 0; y < 75; y++) {
                             switch (GameMain.Instance.Random.Next(3)) {
@@ -208,6 +209,7 @@ namespace talvoVan.MapEditor {
                             }
                         }
                     }
+                    _tileFactory.TileToCreate = _activeButton.TileEnum;
                 }
                 if(_optionsButtons[4].IsMouseOver && _inputManager.LeftMouseButton.IsPressed) {
                     // Default player data is loaded so that test-play has a player to start with.
@@ -264,11 +266,13 @@ namespace talvoVan.MapEditor {
             }
             else {
                 // While the bar is hidden, only the strip within LowerPartHeight pixels of the top
-                // of the screen reacts, and a click there starts the show animation.
+                // of the screen reacts, and a click there starts the show animation, turning back
+                // a hide still under way.
                 if (_inputManager.MouseY < LowerPartHeight) {
                     _mouseOverUI = true;
                     if (_inputManager.LeftMouseButton.IsPressed) {
                         _showingBar = true;
+                        _hiddingBar = false;
                     }
                 }
             }

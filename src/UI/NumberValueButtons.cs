@@ -35,6 +35,9 @@ namespace talvoVan.UI
             Buttons.Add(new TextButton(_value.ToString(), position));
             Buttons.Add(new TextButton("<", position + new Vector2(-50, 0)));
             Buttons.Add(new TextButton(">", position + new Vector2(50, 0)));
+            // An arrow starts off when the value already stands at its limit.
+            Buttons[1].IsActive = _value > _minValue;
+            Buttons[2].IsActive = _value < _maxValue;
         }
 
 
@@ -52,9 +55,8 @@ namespace talvoVan.UI
             {
                 if (Buttons[1].IsMouseOver == true)
                 {
-                    _value -= _jump;
-                    // Limits use equality, so a jump that steps over the limit never disables the
-                    // arrow.
+                    // A jump that would step over the limit stops at it, and the arrow turns off.
+                    _value = Math.Max(_value - _jump, _minValue);
                     if (_value == _minValue)
                         Buttons[1].IsActive = false;
                     Buttons[2].IsActive = true;
@@ -63,7 +65,7 @@ namespace talvoVan.UI
                 }
                 if (Buttons[2].IsMouseOver == true)
                 {
-                    _value += _jump;
+                    _value = Math.Min(_value + _jump, _maxValue);
                     if (_value == _maxValue)
                         Buttons[2].IsActive = false;
                     Buttons[1].IsActive = true;

@@ -72,8 +72,6 @@ namespace talvoVan
           _hiding = false;
           _hidden = true;
           _bars.IsVisible = false;
-
-          this.Cutscene = null;
         }
       }
 

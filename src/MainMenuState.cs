@@ -1545,31 +1545,31 @@ namespace talvoVan
             _eye.Position = _mid - new Vector2(210, 200);
             _eye.Scale = new Vector2(0.75f);
 
-            List<TextureAtlas> pracidaAtlases;
+            List<TextureAtlas> outfitAtlases;
             
             if (isFemale)
             {
-                pracidaAtlases = content.GetFemaleOutfit(_clothesType.Value);
+                outfitAtlases = content.GetFemaleOutfit(_clothesType.Value);
             }
             else
             {
-                pracidaAtlases = content.GetMaleOutfit(_clothesType.Value);
+                outfitAtlases = content.GetMaleOutfit(_clothesType.Value);
             }
 
-            _top = new Sprite(pracidaAtlases[0].Texture);
-            _top.TextureRegion = pracidaAtlases[0][0];
+            _top = new Sprite(outfitAtlases[0].Texture);
+            _top.TextureRegion = outfitAtlases[0][0];
             _top.Position = _mid - new Vector2(210, 200);
             _top.Scale = new Vector2(0.75f);
             _top.Color = new Color(_topR.Value, _topG.Value, _topB.Value);
 
-            _bottom = new Sprite(pracidaAtlases[2].Texture);
-            _bottom.TextureRegion = pracidaAtlases[2][0];
+            _bottom = new Sprite(outfitAtlases[2].Texture);
+            _bottom.TextureRegion = outfitAtlases[2][0];
             _bottom.Position = _mid - new Vector2(210, 200);
             _bottom.Scale = new Vector2(0.75f);
             _bottom.Color = new Color(_bottomR.Value, _bottomG.Value, _bottomB.Value);
 
-            _boots = new Sprite(pracidaAtlases[1].Texture);
-            _boots.TextureRegion = pracidaAtlases[1][0];
+            _boots = new Sprite(outfitAtlases[1].Texture);
+            _boots.TextureRegion = outfitAtlases[1][0];
             _boots.Position = _mid - new Vector2(210, 200);
             _boots.Scale = new Vector2(0.75f);
             _boots.Color = new Color(_bootsR.Value, _bootsG.Value, _bootsB.Value);

@@ -1574,17 +1574,17 @@ namespace talvoVan
             _boots.Scale = new Vector2(0.75f);
             _boots.Color = new Color(_bootsR.Value, _bootsG.Value, _bootsB.Value);
 
-            Texture2D pracida;
+            Texture2D hairstyleTexture;
             if (isFemale)
             {
-                pracida = content.GetFemaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetFemaleHairstyle(_hairType.Value);
             }
             else
             {
-                pracida = content.GetMaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetMaleHairstyle(_hairType.Value);
             }
 
-            _hair = new Sprite(pracida);
+            _hair = new Sprite(hairstyleTexture);
             _hair.Position = _mid - new Vector2(210, 200); ;
             _hair.Scale = new Vector2(0.75f);
             _hair.Color = new Color(_hairR.Value, _hairG.Value, _hairB.Value);
@@ -1602,17 +1602,17 @@ namespace talvoVan
         {
             ContentManager content = GameMain.Instance.ContentManager;
             _characterPreviewSprites.Remove(_hair);
-            Texture2D pracida;
+            Texture2D hairstyleTexture;
             if (_characterIsFemale)
             {
-                pracida = content.GetFemaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetFemaleHairstyle(_hairType.Value);
             }
             else
             {
-                pracida = content.GetMaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetMaleHairstyle(_hairType.Value);
             }
 
-            _hair = new Sprite(pracida);
+            _hair = new Sprite(hairstyleTexture);
             _hair.Position = _mid - new Vector2(210, 200);
             _hair.Color = new Color(_hairR.Value, _hairG.Value, _hairB.Value);
             _hair.Scale = new Vector2(0.75f);

@@ -59,11 +59,11 @@ namespace talvoVan
             _collections = LanguagePack.Instance["collections"];
 
             CollectiblesService collectibleService = new CollectiblesService();
-            List<string> collectedCollectibles = collectibleService.SearchByMap(Session.Instance.CurrentMap.FileName);
+            List<string> mapCollectibles = collectibleService.SearchByMap(Session.Instance.CurrentMap.FileName);
             int y = 0;
             // Icons stack downward 40 pixels apart starting at the panel centre, e.g. the third
             // icon sits at y + 80.
-            foreach (var item in collectedCollectibles)
+            foreach (var item in mapCollectibles)
             {
                 Sprite sprite = new Sprite(collectibleService.GetCollectionSymbol(item));
 

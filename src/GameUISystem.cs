@@ -649,14 +649,14 @@ namespace talvoVan
         /// </summary>
         private void buildCoinsString()
         {
-            string realCoins = CoinsVisible.ToString();
-            int zeros = 6 - realCoins.Length;
+            string visibleCoins = CoinsVisible.ToString();
+            int zeros = 6 - visibleCoins.Length;
             string preString = "";
             for (int i = 0; i < zeros; i++)
             {
                 preString += "0";
             }
-            preString += realCoins;
+            preString += visibleCoins;
 
             _coinsString = preString;
         }

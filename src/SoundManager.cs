@@ -119,14 +119,14 @@ namespace talvoVan
                     soundEffectInstance.Volume = _soundEffectVolume;
                     AudioListener audioListener = new AudioListener();
                     audioListener.Position = new Vector3(0, 0, 0);
-                    AudioEmitter source3 = new AudioEmitter();
+                    AudioEmitter audioEmitter = new AudioEmitter();
                     // Only distance is kept and direction is dropped, so there is no panning, only
                     // attenuation.
-                    source3.Position = new Vector3(0, 0, dist) / _soundEffect3DScale;
+                    audioEmitter.Position = new Vector3(0, 0, dist) / _soundEffect3DScale;
                     soundEffectInstance.Play();
                     // Apply3D comes after Play: on DesktopGL it does nothing until Play has given
                     // the instance its sound source.
-                    soundEffectInstance.Apply3D(audioListener, source3);
+                    soundEffectInstance.Apply3D(audioListener, audioEmitter);
                 }
 
 

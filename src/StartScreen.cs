@@ -13,7 +13,7 @@ namespace talvoVan
         string _version;
         string _musicUsedInDemo;
         string _musicAuthorAndTitle;
-        string _musicLicense;
+        string _secondMusicAuthorAndTitle;
         string _pressF;
         public StartScreen(States stateEnum) : base(stateEnum) { }
 
@@ -25,7 +25,7 @@ namespace talvoVan
             _version = "Shard Hero Demo #1 v.1.0";
             _musicUsedInDemo = "Music used in demo: ";
             _musicAuthorAndTitle = "Sample Artist - Winds Of Stories";
-            _musicLicense = "Example Composer - Depressed of Happytown";
+            _secondMusicAuthorAndTitle = "Example Composer - Depressed of Happytown";
             _pressF = "Press F to start";
         }
 
@@ -54,8 +54,8 @@ namespace talvoVan
             GameMain.Instance.SpriteBatch.DrawString(GameMain.Instance.ContentManager.GetVerdanaFont(), _musicAuthorAndTitle,
                                                         new Vector2(GameMain.Instance.ScreenWidth / 2 - _musicAuthorAndTitle.Length / 2 * 8, GameMain.Instance.ScreenHeight / 2 + 30),
                                                         Color.AntiqueWhite);
-            GameMain.Instance.SpriteBatch.DrawString(GameMain.Instance.ContentManager.GetVerdanaFont(), _musicLicense,
-                                                        new Vector2(GameMain.Instance.ScreenWidth / 2 - _musicLicense.Length / 2 * 8, GameMain.Instance.ScreenHeight / 2 + 50),
+            GameMain.Instance.SpriteBatch.DrawString(GameMain.Instance.ContentManager.GetVerdanaFont(), _secondMusicAuthorAndTitle,
+                                                        new Vector2(GameMain.Instance.ScreenWidth / 2 - _secondMusicAuthorAndTitle.Length / 2 * 8, GameMain.Instance.ScreenHeight / 2 + 50),
                                                         Color.AntiqueWhite);
             GameMain.Instance.SpriteBatch.DrawString(GameMain.Instance.ContentManager.GetVerdanaFont(), _pressF,
                                                         new Vector2(GameMain.Instance.ScreenWidth / 2 - _pressF.Length / 2 * 8, GameMain.Instance.ScreenHeight / 2 + 150),

@@ -299,8 +299,8 @@ namespace talvoVan
             _mapTileGoldenBorder = loadTextureFromPNG("GUI/MapTileGoldenBorder");
             
             
-            Texture2D mapEditorFrameAtlas = loadTextureFromPNG("GUI/MapEditorFrames");
-            _mapEditorFrameAtlas = TextureAtlas.Create("MapEditorFrames", mapEditorFrameAtlas, 128, 128 );
+            Texture2D mapEditorFrameTexture = loadTextureFromPNG("GUI/MapEditorFrames");
+            _mapEditorFrameAtlas = TextureAtlas.Create("MapEditorFrames", mapEditorFrameTexture, 128, 128 );
             
             _mapEditorUIBackground = loadTextureFromPNG("GUI/MapEditorUIBackground");
 

@@ -598,14 +598,14 @@ namespace talvoVan
                     buildCoinsString();
                 }
 
-                SpriteFont _font = GameMain.Instance.ContentManager.GetInGameFont();
+                SpriteFont font = GameMain.Instance.ContentManager.GetInGameFont();
                 // The four copies offset by 3 pixels in black form an outline behind the coloured
                 // text drawn last.
-                spriteBatch.DrawString(_font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(3, 0), Color.Black);
-                spriteBatch.DrawString(_font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(-3, 0), Color.Black);
-                spriteBatch.DrawString(_font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(0, 3), Color.Black);
-                spriteBatch.DrawString(_font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(0, -3), Color.Black);
-                spriteBatch.DrawString(_font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f), _coinsColor);
+                spriteBatch.DrawString(font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(3, 0), Color.Black);
+                spriteBatch.DrawString(font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(-3, 0), Color.Black);
+                spriteBatch.DrawString(font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(0, 3), Color.Black);
+                spriteBatch.DrawString(font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f) + new Vector2(0, -3), Color.Black);
+                spriteBatch.DrawString(font, _coinsString, new Vector2(GameMain.Instance.ScreenWidth - 90f, 88f), _coinsColor);
             }
 
             // Bullets are drawn outside every visibility flag. Their own IsVisible, set in

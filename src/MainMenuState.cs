@@ -802,21 +802,21 @@ namespace talvoVan
                 }
                 if (_fullscreenButton.IsMouseOver)
                 {
-                    GraphicsDeviceManager graphicsDevice = GameMain.Instance.GraphicsDeviceManager;
+                    GraphicsDeviceManager graphicsDeviceManager = GameMain.Instance.GraphicsDeviceManager;
                     // The button toggles whatever the device currently is, and the label shows the
                     // new state. Nothing is written to disk here; the flag is saved when Options
                     // is left or a sub-view is opened.
                     if (GameMain.Instance.GraphicsDeviceManager.IsFullScreen)
                     {
                         _fullscreenButton.Text = LanguagePack.Instance["fullscreen"] + " [ ]";
-                        graphicsDevice.IsFullScreen = false;
-                        graphicsDevice.ApplyChanges();
+                        graphicsDeviceManager.IsFullScreen = false;
+                        graphicsDeviceManager.ApplyChanges();
                     }
                     else
                     {
                         _fullscreenButton.Text = LanguagePack.Instance["fullscreen"] + " [X]";
-                        graphicsDevice.IsFullScreen = true;
-                        graphicsDevice.ApplyChanges();
+                        graphicsDeviceManager.IsFullScreen = true;
+                        graphicsDeviceManager.ApplyChanges();
                     }
                 }
                 if (_languageButton.IsMouseOver)

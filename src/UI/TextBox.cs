@@ -63,7 +63,7 @@ namespace talvoVan.UI
                         {
                             Text += " ";
                         }
-                        else if ((int)key >= 65 && (int)key <= 90)
+                        else if (key >= Keys.A && key <= Keys.Z)
                         {
                             if (_state.IsKeyDown(Keys.LeftShift) == true || _state.IsKeyDown(Keys.RightShift) == true)
                             {
@@ -74,7 +74,7 @@ namespace talvoVan.UI
                                 Text += key.ToString().ToLower();
                             }
                         }
-                        else if ((int)key >= 48 && (int)key <= 57)
+                        else if (key >= Keys.D0 && key <= Keys.D9)
                         {
                             Text += key.ToString().Substring(1);
                         }

@@ -98,7 +98,7 @@ namespace talvoVan.UI
         {
             if (IsVisible == true)
             {
-                SpriteBatch bb = GameMain.Instance.SpriteBatch;
+                SpriteBatch spriteBatch = GameMain.Instance.SpriteBatch;
                 string textToDraw;
 
                 if (_isCursorOn == true)
@@ -108,11 +108,11 @@ namespace talvoVan.UI
 
                 // The four offset black copies drawn first form an outline around the coloured
                 // text.
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, 3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, -3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, 3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, -3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position, Color);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, 3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, -3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, 3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, -3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position, Color);
             }
         }
     }

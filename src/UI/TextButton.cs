@@ -69,27 +69,27 @@ namespace talvoVan.UI
         {
             if (IsVisible == true)
             {
-                SpriteBatch bb = GameMain.Instance.SpriteBatch;
+                SpriteBatch spriteBatch = GameMain.Instance.SpriteBatch;
                 // Origin at the half-size centres the text on Position; the extra 10 pixels move
                 // it up; the four black copies form the outline.
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(3, 3),
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(3, 3),
                     Color.Black, 0, new Vector2(_width / 2, _height / 2 + 10), _scale, SpriteEffects.None, 1);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(3, -3),
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(3, -3),
                     Color.Black, 0, new Vector2(_width / 2, _height / 2 + 10), _scale, SpriteEffects.None, 1);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(-3, 3),
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(-3, 3),
                     Color.Black, 0, new Vector2(_width / 2, _height / 2 + 10), _scale, SpriteEffects.None, 1);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(-3, -3),
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position + new Vector2(-3, -3),
                     Color.Black, 0, new Vector2(_width / 2, _height / 2 + 10), _scale, SpriteEffects.None, 1);
                 if (IsActive == true)
                 {
-                    bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position,
+                    spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position,
                         Color, 0, new Vector2(_width / 2, _height / 2 + 10), _scale, SpriteEffects.None, 1);
                 }
                 else
                 {
 
                     // Inactive buttons keep the outline but draw their text in dim grey.
-                    bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position,
+                    spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), Text, Position,
                         Color.DimGray, 0, new Vector2(_width / 2, _height / 2 + 10), _scale, SpriteEffects.None, 1);
                 }
             }

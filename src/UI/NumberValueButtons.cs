@@ -48,8 +48,8 @@ namespace talvoVan.UI
                 b.Update(gameTime);
             }
 
-            // IsHeld also counts, so holding the mouse over an arrow steps by the jump every
-            // frame.
+            // IsHeld also counts, so holding the mouse over an arrow steps by the jump at every
+            // hold pulse.
             if (GameMain.Instance.InputManager.LeftMouseButton.IsPressed == true ||
                 GameMain.Instance.InputManager.LeftMouseButton.IsHeld == true)
             {

@@ -1144,8 +1144,8 @@ namespace talvoVan
             }
 
             // Preview sprites are drawn in list order, from legs up to hair. The update methods
-            // remove and re-add sprites, which moves them to the end of the list, so they are
-            // drawn last.
+            // remove and re-add sprites, keeping the hair at the end of the list, so it is drawn
+            // last.
             foreach (Sprite spr in _characterPreviewSprites)
             {
                 spr.Draw(batch);

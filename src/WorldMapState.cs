@@ -505,8 +505,8 @@ namespace talvoVan
             _mapTiles[index].IsFinished  = true;
 
             // Unlocks the successors of the finished tile. Finishing 3 or 4 leads straight to the
-            // boss tile 7, so tiles 5, 6 and 8 to 15 are reached only through 7 and its
-            // successors.
+            // boss tile 7, and finishing 7 ends the world, so tiles 5, 6 and 8 to 15 are never
+            // played.
             switch(index)
             {
                 case 0:

@@ -802,21 +802,21 @@ namespace talvoVan
                 }
                 if (_fullscreenButton.IsMouseOver)
                 {
-                    GraphicsDeviceManager graphicsDevice = GameMain.Instance.GraphicsDeviceManager;
+                    GraphicsDeviceManager graphicsDeviceManager = GameMain.Instance.GraphicsDeviceManager;
                     // The button toggles whatever the device currently is, and the label shows the
                     // new state. Nothing is written to disk here; the flag is saved when Options
                     // is left or a sub-view is opened.
                     if (GameMain.Instance.GraphicsDeviceManager.IsFullScreen)
                     {
                         _fullscreenButton.Text = LanguagePack.Instance["fullscreen"] + " [ ]";
-                        graphicsDevice.IsFullScreen = false;
-                        graphicsDevice.ApplyChanges();
+                        graphicsDeviceManager.IsFullScreen = false;
+                        graphicsDeviceManager.ApplyChanges();
                     }
                     else
                     {
                         _fullscreenButton.Text = LanguagePack.Instance["fullscreen"] + " [X]";
-                        graphicsDevice.IsFullScreen = true;
-                        graphicsDevice.ApplyChanges();
+                        graphicsDeviceManager.IsFullScreen = true;
+                        graphicsDeviceManager.ApplyChanges();
                     }
                 }
                 if (_languageButton.IsMouseOver)
@@ -1144,8 +1144,8 @@ namespace talvoVan
             }
 
             // Preview sprites are drawn in list order, from legs up to hair. The update methods
-            // remove and re-add sprites, which moves them to the end of the list, so they are
-            // drawn last.
+            // remove and re-add sprites, keeping the hair at the end of the list, so it is drawn
+            // last.
             foreach (Sprite spr in _characterPreviewSprites)
             {
                 spr.Draw(batch);
@@ -1545,46 +1545,46 @@ namespace talvoVan
             _eye.Position = _mid - new Vector2(210, 200);
             _eye.Scale = new Vector2(0.75f);
 
-            List<TextureAtlas> pracidaAtlases;
+            List<TextureAtlas> outfitAtlases;
             
             if (isFemale)
             {
-                pracidaAtlases = content.GetFemaleOutfit(_clothesType.Value);
+                outfitAtlases = content.GetFemaleOutfit(_clothesType.Value);
             }
             else
             {
-                pracidaAtlases = content.GetMaleOutfit(_clothesType.Value);
+                outfitAtlases = content.GetMaleOutfit(_clothesType.Value);
             }
 
-            _top = new Sprite(pracidaAtlases[0].Texture);
-            _top.TextureRegion = pracidaAtlases[0][0];
+            _top = new Sprite(outfitAtlases[0].Texture);
+            _top.TextureRegion = outfitAtlases[0][0];
             _top.Position = _mid - new Vector2(210, 200);
             _top.Scale = new Vector2(0.75f);
             _top.Color = new Color(_topR.Value, _topG.Value, _topB.Value);
 
-            _bottom = new Sprite(pracidaAtlases[2].Texture);
-            _bottom.TextureRegion = pracidaAtlases[2][0];
+            _bottom = new Sprite(outfitAtlases[2].Texture);
+            _bottom.TextureRegion = outfitAtlases[2][0];
             _bottom.Position = _mid - new Vector2(210, 200);
             _bottom.Scale = new Vector2(0.75f);
             _bottom.Color = new Color(_bottomR.Value, _bottomG.Value, _bottomB.Value);
 
-            _boots = new Sprite(pracidaAtlases[1].Texture);
-            _boots.TextureRegion = pracidaAtlases[1][0];
+            _boots = new Sprite(outfitAtlases[1].Texture);
+            _boots.TextureRegion = outfitAtlases[1][0];
             _boots.Position = _mid - new Vector2(210, 200);
             _boots.Scale = new Vector2(0.75f);
             _boots.Color = new Color(_bootsR.Value, _bootsG.Value, _bootsB.Value);
 
-            Texture2D pracida;
+            Texture2D hairstyleTexture;
             if (isFemale)
             {
-                pracida = content.GetFemaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetFemaleHairstyle(_hairType.Value);
             }
             else
             {
-                pracida = content.GetMaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetMaleHairstyle(_hairType.Value);
             }
 
-            _hair = new Sprite(pracida);
+            _hair = new Sprite(hairstyleTexture);
             _hair.Position = _mid - new Vector2(210, 200); ;
             _hair.Scale = new Vector2(0.75f);
             _hair.Color = new Color(_hairR.Value, _hairG.Value, _hairB.Value);
@@ -1602,17 +1602,17 @@ namespace talvoVan
         {
             ContentManager content = GameMain.Instance.ContentManager;
             _characterPreviewSprites.Remove(_hair);
-            Texture2D pracida;
+            Texture2D hairstyleTexture;
             if (_characterIsFemale)
             {
-                pracida = content.GetFemaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetFemaleHairstyle(_hairType.Value);
             }
             else
             {
-                pracida = content.GetMaleHairstyle(_hairType.Value);
+                hairstyleTexture = content.GetMaleHairstyle(_hairType.Value);
             }
 
-            _hair = new Sprite(pracida);
+            _hair = new Sprite(hairstyleTexture);
             _hair.Position = _mid - new Vector2(210, 200);
             _hair.Color = new Color(_hairR.Value, _hairG.Value, _hairB.Value);
             _hair.Scale = new Vector2(0.75f);

@@ -63,7 +63,7 @@ namespace talvoVan.UI
                         {
                             Text += " ";
                         }
-                        else if ((int)key >= 65 && (int)key <= 90)
+                        else if (key >= Keys.A && key <= Keys.Z)
                         {
                             if (_state.IsKeyDown(Keys.LeftShift) == true || _state.IsKeyDown(Keys.RightShift) == true)
                             {
@@ -74,7 +74,7 @@ namespace talvoVan.UI
                                 Text += key.ToString().ToLower();
                             }
                         }
-                        else if ((int)key >= 48 && (int)key <= 57)
+                        else if (key >= Keys.D0 && key <= Keys.D9)
                         {
                             Text += key.ToString().Substring(1);
                         }
@@ -98,7 +98,7 @@ namespace talvoVan.UI
         {
             if (IsVisible == true)
             {
-                SpriteBatch bb = GameMain.Instance.SpriteBatch;
+                SpriteBatch spriteBatch = GameMain.Instance.SpriteBatch;
                 string textToDraw;
 
                 if (_isCursorOn == true)
@@ -108,11 +108,11 @@ namespace talvoVan.UI
 
                 // The four offset black copies drawn first form an outline around the coloured
                 // text.
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, 3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, -3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, 3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, -3), Color.Black);
-                bb.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position, Color);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, 3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(3, -3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, 3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position + new Vector2(-3, -3), Color.Black);
+                spriteBatch.DrawString(GameMain.Instance.ContentManager.GetMenuFont(), textToDraw, Position, Color);
             }
         }
     }

@@ -24,10 +24,10 @@ namespace talvoVan
         /// </summary>
         protected override void OnComponentAttached(EntityComponent component)
         {
-            var test1 = component as PlayerComponent;
-            if (test1 != null)
+            var playerComponent = component as PlayerComponent;
+            if (playerComponent != null)
             {
-                this._player = test1.Entity.GetComponent<CollisionComponent>();
+                this._player = playerComponent.Entity.GetComponent<CollisionComponent>();
             }
 
             base.OnComponentAttached(component);

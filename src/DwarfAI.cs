@@ -89,16 +89,15 @@ namespace talvoVan
                 _movementTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
 
                 // These are tile indices at 128 units per tile. For example, X 300 gives column 2
-                // and Y 260 gives row 2, so the tiles checked are in row 3. The names say player,
-                // but they hold the dwarf's own position.
-                int playerX = (int)_owner.Position.X / 128;
-                int playerY = (int)_owner.Position.Y / 128;
+                // and Y 260 gives row 2, so the tiles checked are in row 3.
+                int tileX = (int)_owner.Position.X / 128;
+                int tileY = (int)_owner.Position.Y / 128;
 
                 // Tiles are looked up by name, so the "tile:X n Y m" format must match the one
                 // used when tiles are created.
-                Entity tileEntityBelowLeft = AI.EntityComponentSystem.GetEntity("tile:X " + playerX + " Y " + (playerY + 1));
-                Entity tileEntityBelowRight = AI.EntityComponentSystem.GetEntity("tile:X " + (playerX + 1) + " Y " + (playerY + 1));
-                Entity tileEntityBelowFurtherLeft = AI.EntityComponentSystem.GetEntity("tile:X " + (playerX - 1) + " Y " + (playerY + 1));
+                Entity tileEntityBelowLeft = AI.EntityComponentSystem.GetEntity("tile:X " + tileX + " Y " + (tileY + 1));
+                Entity tileEntityBelowRight = AI.EntityComponentSystem.GetEntity("tile:X " + (tileX + 1) + " Y " + (tileY + 1));
+                Entity tileEntityBelowFurtherLeft = AI.EntityComponentSystem.GetEntity("tile:X " + (tileX - 1) + " Y " + (tileY + 1));
 
                 // Without a tile under the current column, the dwarf does not move at all. It only
                 // steps toward an edge if the next tile exists or it has not yet passed the margin

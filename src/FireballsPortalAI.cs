@@ -52,21 +52,21 @@ namespace talvoVan
 
                     // Vertical spread of -60 to +59 around the portal's centre.
                     int rnd = GameMain.Instance.Random.Next(120) - 60;
-                    Vector2 destination = new Vector2(_portal.Position.X, _portal.Position.Y + rnd);
+                    Vector2 start = new Vector2(_portal.Position.X, _portal.Position.Y + rnd);
                     Vector2 firstDestination;
 
                     if (_isFacingLeft)
                     {
                         // The first waypoint sits 50 units ahead in the facing direction, setting
                         // the fireball's initial heading.
-                        firstDestination = destination - new Vector2(50, 0);
+                        firstDestination = start - new Vector2(50, 0);
                     }
                     else
                     {
-                        firstDestination = destination + new Vector2(50, 0);
+                        firstDestination = start + new Vector2(50, 0);
                     }
 
-                    ProjectileFactory.CreateProjectile(Projectile.Fireball, destination, firstDestination, 2000f, 30, 700f, false, false, -1, true, false, 2f);
+                    ProjectileFactory.CreateProjectile(Projectile.Fireball, start, firstDestination, 2000f, 30, 700f, false, false, -1, true, false, 2f);
                     SoundManager.PlaySFX(SFX.Fireball_cast, Entity.Position);
                 }
 

@@ -41,18 +41,18 @@ namespace talvoVan
                 int y = GameMain.Instance.Random.Next(20) - 10;
                 EnemyComponent enemyComponent = _ownerAI.Owner.GetComponent<EnemyComponent>();
                 int damage = GameMain.Instance.Random.Next(enemyComponent.MinDamage, enemyComponent.MaxDamage);
-                Vector2 dest;
+                Vector2 start;
                 if(!_ownerAI.Owner.GetComponent<AnimatedPhysicsComponent>().IsTurnedLeft)
                 {
-                    dest = _ownerAI.Owner.Position + _projectileOffset;
-                    ProjectileFactory.CreateProjectile(Projectile.FirebreathProjectile, dest, dest + new Vector2(50, y), 700, damage, 0f, false, true, _timeToDestroy);
+                    start = _ownerAI.Owner.Position + _projectileOffset;
+                    ProjectileFactory.CreateProjectile(Projectile.FirebreathProjectile, start, start + new Vector2(50, y), 700, damage, 0f, false, true, _timeToDestroy);
                 }
                 else
                 {
                     // Offset X is mirrored when facing left, so the emission point flips with the
                     // sprite.
-                    dest = _ownerAI.Owner.Position + new Vector2(-_projectileOffset.X,_projectileOffset.Y);
-                    ProjectileFactory.CreateProjectile(Projectile.FirebreathProjectile, dest, dest-new Vector2(50, y), 700, damage, 0f, false, true, _timeToDestroy);                    
+                    start = _ownerAI.Owner.Position + new Vector2(-_projectileOffset.X,_projectileOffset.Y);
+                    ProjectileFactory.CreateProjectile(Projectile.FirebreathProjectile, start, start-new Vector2(50, y), 700, damage, 0f, false, true, _timeToDestroy);                    
                 }
 
             }

@@ -43,8 +43,8 @@ namespace talvoVan
                         TextureRegion2D atlasRegion = item.Entity.GetComponent<TransformableComponent<MonoGame.Extended.Sprites.Sprite>>().Target.TextureRegion;
                         // The entity's rotation plus a quarter turn gives a unit vector. The spray
                         // origin sits 50 units back along it from the bomb.
-                        var rotation = new Vector2((float)Math.Cos(item.Entity.Rotation + Math.PI / 2), (float)Math.Sin(item.Entity.Rotation + Math.PI / 2));
-                        Vector2 position = item.Entity.Position - (rotation * 50);
+                        var direction = new Vector2((float)Math.Cos(item.Entity.Rotation + Math.PI / 2), (float)Math.Sin(item.Entity.Rotation + Math.PI / 2));
+                        Vector2 position = item.Entity.Position - (direction * 50);
 
                         Entity entity = this._entityComponentSystem.CreateEntity(position, 0);
 

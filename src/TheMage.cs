@@ -78,10 +78,8 @@ namespace talvoVan
 			triggerComponentStartCutscene.TriggerFunction += startCutscene;
 
 			// Change function for secret trigger
-			var triggerComponent = _entityComponentSystem.GetEntity("Trigger 19 32").GetComponent<TriggerComponent>();
-			triggerComponent.TriggerFunction += line07;
-			var triggerComponent1 = _entityComponentSystem.GetEntity("Trigger 19 41").GetComponent<TriggerComponent>();
-			triggerComponent1.TriggerFunction += line08;
+			_entityComponentSystem.GetEntity("Trigger 19 32").GetComponent<TriggerComponent>().TriggerFunction += line07;
+			_entityComponentSystem.GetEntity("Trigger 19 41").GetComponent<TriggerComponent>().TriggerFunction += line08;
 
 			// Set boss start value
 			_isBossAlive = true;

@@ -25,7 +25,7 @@ namespace talvoVan
         _timer += gameTime.ElapsedGameTime.Milliseconds;
 
         // Alpha can go past 1 on the last frame because _timer may overshoot _time.
-        CutsceneSystem.Instance.FadeOut.Alpha = (float)_timer/(float)_time;
+        CutsceneSystem.Instance.FadeOut.Alpha = (float)_timer/_time;
 
         if (_timer >= _time)
         {

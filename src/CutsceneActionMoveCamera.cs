@@ -37,12 +37,12 @@ namespace talvoVan
           {
             // The step is speed times seconds. Example: a speed of 300 over a 16 ms frame moves
             // 4.8 pixels.
-            currentPositon += new Vector2(_speed * (float)gameTime.ElapsedGameTime.Milliseconds / 1000f, 0);
+            currentPositon += new Vector2(_speed * gameTime.ElapsedGameTime.Milliseconds / 1000f, 0);
           }
 
           if (currentPositon.X > _targetPosition.X)
           {
-            currentPositon -= new Vector2(_speed * (float)gameTime.ElapsedGameTime.Milliseconds / 1000f, 0);
+            currentPositon -= new Vector2(_speed * gameTime.ElapsedGameTime.Milliseconds / 1000f, 0);
           }
         }
 
@@ -50,12 +50,12 @@ namespace talvoVan
         {
           if (currentPositon.Y > _targetPosition.Y)
           {
-            currentPositon -= new Vector2(0, _speed * (float)gameTime.ElapsedGameTime.Milliseconds / 1000f);
+            currentPositon -= new Vector2(0, _speed * gameTime.ElapsedGameTime.Milliseconds / 1000f);
           }
 
           if (currentPositon.Y < _targetPosition.Y)
           {
-            currentPositon += new Vector2(0, _speed * (float)gameTime.ElapsedGameTime.Milliseconds / 1000f);
+            currentPositon += new Vector2(0, _speed * gameTime.ElapsedGameTime.Milliseconds / 1000f);
           }
         }
 

@@ -45,7 +45,7 @@ namespace talvoVan
             Vector2 direction = new Vector2((float)Math.Cos(_weaponEntity.Rotation + MathHelper.PiOver2), (float)Math.Sin(_weaponEntity.Rotation + MathHelper.PiOver2));
 
             // Moves 0.4 units per millisecond, about 6.7 units in a 16 ms frame.
-            _weaponEntity.Position -= direction * speed * (float)gameTime.ElapsedGameTime.Milliseconds;
+            _weaponEntity.Position -= direction * speed * gameTime.ElapsedGameTime.Milliseconds;
 
             //Hitung velocity dari player kalo lagi gerak and move the weapon to adjust
             _weaponEntity.Position += new Vector2(_player.GetComponent<PhysicsComponent>().VelocityX * gameTime.ElapsedGameTime.Milliseconds / 1000, _player.GetComponent<PhysicsComponent>().VelocityY * gameTime.ElapsedGameTime.Milliseconds / 1000);

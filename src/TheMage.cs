@@ -182,7 +182,7 @@ namespace talvoVan
 			}
 
 			// Check boss HP for add lines
-			var bossHPRatio = (float)_mage.GetComponent<EnemyComponent>().HP / (float)_mage.GetComponent<EnemyComponent>().MaxHP;
+			var bossHPRatio = (float)_mage.GetComponent<EnemyComponent>().HP / _mage.GetComponent<EnemyComponent>().MaxHP;
 			if (!_hp75line && bossHPRatio <= 0.75)
 			{
 				TalkSystem.Instance.LoadLine(new Line(LanguagePack.Instance["the_mage_04"], 1000, LinePortrait.The_Mage));

@@ -22,8 +22,8 @@ namespace talvoVan
       {
         _timer += gameTime.ElapsedGameTime.Milliseconds;
 
-        // Example: with _time 1000 and _timer 250, alpha is 0.75. If _time is 0, the division is
-        // not by a finite number.
+        // Example: with _time 1000 and _timer 250, alpha is 0.75. If _time is 0, the result is
+        // not a finite number.
         CutsceneSystem.Instance.FadeOut.Alpha = 1 - (float)_timer / _time;
 
         if (_timer >= _time)

@@ -21,7 +21,7 @@ namespace talvoVan
             // presses.
             _timer += gameTime.ElapsedGameTime.Milliseconds;
 
-            // Every frame the button reads as pressed while off cooldown plays the fail sound.
+            // Every frame the button reads as pressed while on cooldown plays the fail sound.
             if (GameMain.Instance.InputManager.RightMouseButton.IsPressed)
             {
                 if (_timer > 2000)

@@ -33,7 +33,7 @@ namespace talvoVan
         {
             // The name embeds the tile coordinate, so each tile can hold one pillar and it can be
             // looked up by name; tile (2, 3) becomes "Pillar 2 3" at (320, 448).
-            Entity entity = _entityComponentSystem.CreateEntity("Pillar " + X + " " + Y, new Vector2((float)(X*128+64),(float)(Y*128+64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Pillar " + X + " " + Y, new Vector2(X*128+64,Y*128+64), 0);
             Sprite newSprite = new Sprite(_contentManager.GetObject(TileEnum.wooden_pillar).Texture);
             newSprite.TextureRegion = _contentManager.GetObject(TileEnum.wooden_pillar)[0];
             // Depth sets draw order among objects; the pillar at 0.71 sorts just below the roof
@@ -61,7 +61,7 @@ namespace talvoVan
             // The lookup name must match the one built below exactly, or duplicates slip through.
             if(_entityComponentSystem.GetEntity("Roof support " + X + " " + Y)==null)
             {
-                entity = _entityComponentSystem.CreateEntity("Roof support " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64)), 0);
+                entity = _entityComponentSystem.CreateEntity("Roof support " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64), 0);
                 Sprite newSprite = new Sprite(_contentManager.GetObject(TileEnum.wooden_roof_supports).Texture);
                 newSprite.Depth = 0.72f;
                 // Next(1000) gives 0..999: above 850 is 149 of 1000 (about 15%) for frame 2,
@@ -93,7 +93,7 @@ namespace talvoVan
         {
             // The chest anchor is raised 64 px, half a tile, so the sprite centre sits at the
             // tile's top edge.
-            Entity entity = _entityComponentSystem.CreateEntity("Chest " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 +64-64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Chest " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 +64-64), 0);
 
             TextureAtlas source;
             if (!isGold)
@@ -134,7 +134,7 @@ namespace talvoVan
         {
             // Boards are anchored half a tile up, like chests, and drawn at 0.95, the highest
             // depth set in this factory.
-            Entity entity = _entityComponentSystem.CreateEntity("Board " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64-64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Board " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64-64), 0);
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.board);
             Sprite newSprite = new Sprite(source.Texture);
@@ -153,7 +153,7 @@ namespace talvoVan
 
         internal Entity CreateShopPedestal(int x, int y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("Shop Pedestal " + x + " " + y, new Vector2((float)(x * 128 + 64), (float)(y * 128 + 64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Shop Pedestal " + x + " " + y, new Vector2(x * 128 + 64, y * 128 + 64), 0);
             Sprite pedestalSprite = new Sprite(_contentManager.GetObject(TileEnum.shop_pedestal).Texture);
             pedestalSprite.Depth = 0.722f;
             entity.AttachComponent(new TransformableComponent<Sprite>(pedestalSprite));
@@ -169,7 +169,7 @@ namespace talvoVan
 
         internal Entity CreateCandle(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("Candle " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 +64-64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Candle " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 +64-64), 0);
 
             var spriteSheetAnimationFactory = new SpriteSheetAnimationFactory(_contentManager.GetObject(TileEnum.candle));
             // Six looping frames at 0.1 s each give a 0.6 s flame cycle.
@@ -191,7 +191,7 @@ namespace talvoVan
         {
             // A fixed name is used, not the coordinate, so only one throne room can be found by
             // this name.
-            Entity entity = _entityComponentSystem.CreateEntity("ThroneRoom", new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64 - 64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("ThroneRoom", new Vector2(X * 128 + 64, Y * 128 + 64 - 64), 0);
             Sprite throneRoomSprite = new Sprite(_contentManager.GetObject(TileEnum.throne_room).Texture);
             // Small offsets on 0.75 set the order of the throne-room layers: the room at
             // +0.000001, then clouds at +0.000002, then the sky at +0.000003.
@@ -238,7 +238,7 @@ namespace talvoVan
 
         internal Entity CreateHangingLamp(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("HangingLamp " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64 - 64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("HangingLamp " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64 - 64), 0);
 
             var spriteSheetAnimationFactory = new SpriteSheetAnimationFactory(_contentManager.GetObject(TileEnum.lamp_hanging));
             // Frames 0,1,2,1 ping-pong so the loop has no jump from frame 2 back to 0.
@@ -259,7 +259,7 @@ namespace talvoVan
         {
             // The portal sits 30 px above the top of its tile, and its 276 px collision box
             // reaches well past one tile.
-            Entity entity = _entityComponentSystem.CreateEntity("ExitPortal", new Vector2((float)(X * 128 + 64), (float)(Y * 128 - 30)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("ExitPortal", new Vector2(X * 128 + 64, Y * 128 - 30), 0);
             LightComponent lightComponent = new LightComponent(1000, 0.9f, Color.Cyan, false);
 
             // Only the Mine world sets an atlas here. Any other world leaves it null, and that
@@ -297,7 +297,7 @@ namespace talvoVan
         {
             // The standing lamp is named "HangingLamp", so a hanging and a standing lamp on the
             // same tile share a name.
-            Entity entity = _entityComponentSystem.CreateEntity("HangingLamp " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("HangingLamp " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64), 0);
             var spriteSheetAnimationFactory = new SpriteSheetAnimationFactory(_contentManager.GetObject(TileEnum.lamp_standing));
             spriteSheetAnimationFactory.Add("on", new SpriteSheetAnimationData(new[] { 0, 1, 2, 1 }, 0.1f, true));
             var animatedSprite = new AnimatedSprite(spriteSheetAnimationFactory);
@@ -313,7 +313,7 @@ namespace talvoVan
         public Entity CreateWoodenBox(int X, int Y)
         {
             // The box is set 11 px lower so it rests on the floor.
-            Entity entity = _entityComponentSystem.CreateEntity("WoodenBox " + X + " " + Y, new Vector2((float)(X*128+64),(float)(Y*128+64+11)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("WoodenBox " + X + " " + Y, new Vector2(X*128+64,Y*128+64+11), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.wooden_box);
@@ -334,7 +334,7 @@ namespace talvoVan
 
         internal Entity CreateStones(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("Stones " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64 + 21)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Stones " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64 + 21), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.stones);
@@ -352,7 +352,7 @@ namespace talvoVan
         public Entity CreateWoodenBoxPile(int X, int Y)
         {
             // The pile is anchored at the tile's top edge, unlike the single box.
-            Entity entity = _entityComponentSystem.CreateEntity("WoodenBoxPile " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("WoodenBoxPile " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.wooden_box_pile);
@@ -370,7 +370,7 @@ namespace talvoVan
 
         internal Entity CreateMinecart(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("Minecart " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64-22)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Minecart " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64-22), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.minecart);
@@ -396,7 +396,7 @@ namespace talvoVan
 
         internal Entity CreateWoodenTable(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("WoodenTable " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64-12)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("WoodenTable " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64-12), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.wooden_table);
@@ -436,7 +436,7 @@ namespace talvoVan
         {
             // The chair entity is named "Minecart", so it shares a name with a minecart on the
             // same tile.
-            Entity entity = _entityComponentSystem.CreateEntity("Minecart " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Minecart " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64), 0);
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.wooden_chair);
             Sprite newSprite = new Sprite(source.Texture);
@@ -460,7 +460,7 @@ namespace talvoVan
 
         public Entity CreateFloatingCrystal(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("Floating crystal " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Floating crystal " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.lobby_floating_crystal);
@@ -482,7 +482,7 @@ namespace talvoVan
         public Entity CreateLobbySign(int X, int Y, int type)
         {
             // Signs sit a full 64 px below the tile centre, at the tile's bottom edge.
-            Entity entity = _entityComponentSystem.CreateEntity("Lobby sign " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64)+64), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Lobby sign " + X + " " + Y, new Vector2(X * 128 + 64, (Y * 128 + 64)+64), 0);
 
             Sprite newSprite =null;
 
@@ -518,7 +518,7 @@ namespace talvoVan
         internal Entity CreateLobbyPortal(int X, int Y)
         {
             // The name uses only X, so two lobby portals in the same column share a name.
-            Entity entity = _entityComponentSystem.CreateEntity("Portal " +X, new Vector2((float)(X * 128 + 64), (float)(Y * 128 - 30)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Portal " +X, new Vector2(X * 128 + 64, Y * 128 - 30), 0);
             LightComponent lightComponent = new LightComponent(1000, 0.9f, Color.Cyan, false);
 
 
@@ -544,7 +544,7 @@ namespace talvoVan
 
         public Entity CreateExitCrystal(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("ExitCrystal", new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("ExitCrystal", new Vector2(X * 128 + 64, Y * 128 + 64), 0);
 
             
             TextureAtlas source = _contentManager.GetObject(TileEnum.exit_crystal);
@@ -564,7 +564,7 @@ namespace talvoVan
 
         public Entity CreateExitPedestal(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("ExitPedestal", new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 15)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("ExitPedestal", new Vector2(X * 128 + 64, Y * 128 + 15), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.exit_pedestal);
@@ -588,7 +588,7 @@ namespace talvoVan
 
         public Entity CreateMushroom(int X, int Y)
         {
-            Entity entity = _entityComponentSystem.CreateEntity("Mushroom " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64 + 21)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Mushroom " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64 + 21), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.mushroom);
@@ -617,7 +617,7 @@ namespace talvoVan
         {
             // The explosive mushroom has the same name as a plain one on the same tile, and it
             // always uses one sprite with no random frame.
-            Entity entity = _entityComponentSystem.CreateEntity("Mushroom " + X + " " + Y, new Vector2((float)(X * 128 + 64), (float)(Y * 128 + 64 + 21)), 0);
+            Entity entity = _entityComponentSystem.CreateEntity("Mushroom " + X + " " + Y, new Vector2(X * 128 + 64, Y * 128 + 64 + 21), 0);
 
 
             TextureAtlas source = _contentManager.GetObject(TileEnum.mushroom_explosive);

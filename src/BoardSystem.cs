@@ -21,10 +21,10 @@ namespace talvoVan
         public override void Update(GameTime gameTime)
         {
             var components = this._entityRangeSystem.GetComponents<BoardComponent>(false);
-            var playerSprite = this._entityComponentSystem.GetEntity("Player");
+            var playerEntity = this._entityComponentSystem.GetEntity("Player");
             PlayerComponent player = null;
-            if (playerSprite != null)
-                player = playerSprite.GetComponent<PlayerComponent>();
+            if (playerEntity != null)
+                player = playerEntity.GetComponent<PlayerComponent>();
 
             if (player != null)
             {

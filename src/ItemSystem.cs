@@ -29,10 +29,10 @@ namespace talvoVan
             this._itemPickedUpInUpdate = false;
 
             var components = this._entityRangeSystem.GetComponents<ItemComponent>(false);
-            var playerSprite = this._entityComponentSystem.GetEntity("Player");
+            var playerEntity = this._entityComponentSystem.GetEntity("Player");
             PlayerComponent player = null;
-            if (playerSprite != null)
-                player = playerSprite.GetComponent<PlayerComponent>();
+            if (playerEntity != null)
+                player = playerEntity.GetComponent<PlayerComponent>();
 
             //change to for loop so it doesnt get modified when not in update
             int count = components.Count;

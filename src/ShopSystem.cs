@@ -87,13 +87,13 @@ namespace talvoVan
                     }
 
 
-                    var playerComponent = _entityComponentSystem.GetEntity("Player").GetComponent<CollisionComponent>();
+                    var playerCollisionComponent = _entityComponentSystem.GetEntity("Player").GetComponent<CollisionComponent>();
                     var pedestalCollisionComponent = pedestal.Entity.GetComponent<CollisionComponent>();
 
                     // Every interaction needs the Action input while the player collides with the
                     // pedestal.
                     if (GameMain.Instance.InputManager[InputType.Action].IsPressed &&
-                        (playerComponent.IsColliding(pedestalCollisionComponent)))
+                        (playerCollisionComponent.IsColliding(pedestalCollisionComponent)))
                     {
                         if (pedestal.Type == 0)
                         {
@@ -295,7 +295,7 @@ namespace talvoVan
                                 // every press.
                                 if (weaponEnum != WeaponEnum.Nothing)
                                 {
-                                    var weapon = WeaponFactory.CreateWeapon(weaponEnum, playerComponent.Entity, false);
+                                    var weapon = WeaponFactory.CreateWeapon(weaponEnum, playerCollisionComponent.Entity, false);
                                     ItemFactory.CreateItem(weapon.ItemEnum, pedestal.Position, -1000);
                                 }        
                             }

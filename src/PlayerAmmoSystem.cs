@@ -14,10 +14,10 @@ namespace talvoVan
 
         protected override void OnComponentAttached(EntityComponent component)
         {
-            var test1 = component as PlayerComponent;
-            if (test1 != null)
+            var playerComponent = component as PlayerComponent;
+            if (playerComponent != null)
             {
-                _player = test1;
+                _player = playerComponent;
             }
 
             base.OnComponentAttached(component);

@@ -30,10 +30,10 @@ namespace talvoVan
 
         protected override void OnComponentAttached(EntityComponent component)
         {
-            var test1 = component as ParticlesOnDestructionComponent;
-            if (test1 != null)
+            var particlesComponent = component as ParticlesOnDestructionComponent;
+            if (particlesComponent != null)
             {
-                this._destroyables.Add(test1);
+                this._destroyables.Add(particlesComponent);
             }
 
             base.OnComponentAttached(component);
@@ -45,27 +45,27 @@ namespace talvoVan
         /// </summary>
         protected override void OnComponentDetached(EntityComponent component)
         {
-            var test1 = component as ParticlesOnDestructionComponent;
-            if (test1 != null)
+            var particlesComponent = component as ParticlesOnDestructionComponent;
+            if (particlesComponent != null)
             {
-                this._destroyables.Remove(test1);
+                this._destroyables.Remove(particlesComponent);
                 MonoGame.Extended.FastRandom rand = new MonoGame.Extended.FastRandom();
 
-                var atlasRegion = test1.TextureRegion;
+                var atlasRegion = particlesComponent.TextureRegion;
                 
-                var entity = this._entityComponentSystem.CreateEntity(test1.Entity.Position, 0);
+                var entity = this._entityComponentSystem.CreateEntity(particlesComponent.Entity.Position, 0);
                 // Particles spawn across a box the size of the object and fall with strong
                 // gravity, 1500 along +Y.
-                var profile = Profile.BoxFill(test1.BoxWidth, test1.BoxHeight);
-                var emitter = new ParticleEmitter(atlasRegion, test1.Capacity, TimeSpan.FromSeconds(1.0), profile, parentIsRemoved: true)
+                var profile = Profile.BoxFill(particlesComponent.BoxWidth, particlesComponent.BoxHeight);
+                var emitter = new ParticleEmitter(atlasRegion, particlesComponent.Capacity, TimeSpan.FromSeconds(1.0), profile, parentIsRemoved: true)
                 {
                     Parameters = new ParticleReleaseParameters
                     {
                         Speed = new Range<float>(700f, 800f),
                         Quantity = new Range<int>(200, 500),
                         Rotation = new Range<float>(-MathHelper.TwoPi, MathHelper.TwoPi),
-                        Scale = new Range<float>(test1.ScaleMin, test1.ScaleMax),
-                        Color = new Range<HslColor>(test1.HslColorMin, test1.HslColorMax)
+                        Scale = new Range<float>(particlesComponent.ScaleMin, particlesComponent.ScaleMax),
+                        Color = new Range<HslColor>(particlesComponent.HslColorMin, particlesComponent.HslColorMax)
                     },
                     Modifiers = new IModifier[]
                     {

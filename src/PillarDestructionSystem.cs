@@ -29,16 +29,16 @@ namespace talvoVan
 
         protected override void OnComponentAttached(EntityComponent component)
         {
-            var test1 = component as PillarComponent;
-            var test2 = component as RoofSupportComponent;
+            var pillar = component as PillarComponent;
+            var support = component as RoofSupportComponent;
 
-            if (test1 != null)
+            if (pillar != null)
             {
-                this._pillars.Add(test1);
+                this._pillars.Add(pillar);
             }
-            if(test2 != null)
+            if(support != null)
             {
-                this._supports.Add(test2);
+                this._supports.Add(support);
             }
 
             base.OnComponentAttached(component);
@@ -50,10 +50,10 @@ namespace talvoVan
             // detaches components and calls back into this method.
             var entityListToDestroy = new List<EntityComponent>();
 
-            var test1 = component as PillarComponent;
-            if (test1 != null)
+            var pillar = component as PillarComponent;
+            if (pillar != null)
             {
-                this._pillars.Remove(test1);
+                this._pillars.Remove(pillar);
 
                 //this is here to destroy pillar if there is a pillar above it, visual bug fix
                 foreach (var item in this._pillars)
@@ -61,7 +61,7 @@ namespace talvoVan
                     // A match sits at the same X and at Y one less than the removed pillar. Each
                     // removal then repeats the check one step further, so a column goes away one
                     // piece at a time.
-                    if(item.X == test1.X && item.Y + 1 == test1.Y)
+                    if(item.X == pillar.X && item.Y + 1 == pillar.Y)
                     {
                         entityListToDestroy.Add(item);
                     }
@@ -72,37 +72,37 @@ namespace talvoVan
                 {
                     // Supports created for this pillar share its entity as Parent, so they go with
                     // it.
-                    if(item.Parent == test1.Entity)
+                    if(item.Parent == pillar.Entity)
                     {
                         entityListToDestroy.Add(item);
                     }
                 }
             }
 
-            var test2 = component as SolidComponent;
-            if (test2 != null)
+            var solid = component as SolidComponent;
+            if (solid != null)
             {
                 //destroy pillars above a solid block if the block is destroyed
                 foreach (var item in this._pillars)
                 {
-                    if (item.X == test2.X && item.Y + 1 == test2.Y)
+                    if (item.X == solid.X && item.Y + 1 == solid.Y)
                     {
                         entityListToDestroy.Add(item);
                     }
                 }
 
                 //destroy supports which are above a "pillar"
-                if(this._entityComponentSystem.GetEntity("Roof support " + test2.X + " " + (test2.Y + 1)) != null)
+                if(this._entityComponentSystem.GetEntity("Roof support " + solid.X + " " + (solid.Y + 1)) != null)
                 {
-                    this._entityComponentSystem.DestroyEntity(this._entityComponentSystem.GetEntity("Roof support " + test2.X + " " + (test2.Y + 1)));
+                    this._entityComponentSystem.DestroyEntity(this._entityComponentSystem.GetEntity("Roof support " + solid.X + " " + (solid.Y + 1)));
                 }
             }
 
             //if support is destroyed then remove it from list
-            var test3 = component as RoofSupportComponent;
-            if (test3 != null)
+            var support = component as RoofSupportComponent;
+            if (support != null)
             {
-                this._supports.Remove(test3);
+                this._supports.Remove(support);
             }
 
             //destroy everything which needs to be destroyed

@@ -14,8 +14,7 @@ namespace talvoVan
         {
             // Applies the effect of a pickup to the player. Item kinds with no case here give
             // nothing and play no sound.
-            var thetype = item.ItemEnum;
-            switch (thetype)
+            switch (item.ItemEnum)
             {
                 case Item.Gem_blue:
                 {

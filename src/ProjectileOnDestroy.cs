@@ -21,8 +21,7 @@ namespace talvoVan
         /// <param name="projectile">The projectile which is being destroyed</param>
         public static void HandleDestroy(ProjectileComponent projectile)
         {
-            var projectileEnum = projectile.Projectile;
-            switch (projectileEnum)
+            switch (projectile.Projectile)
             {
                 case Projectile.Arrow:
                 {

@@ -171,8 +171,7 @@ namespace talvoVan
                                 // Any other item keeps tier 0 and cost 0.
                                 int tier = 0;
                                 int cost = 0;
-                                var itemEnum = pedestal.ItemEnum;
-                                switch(itemEnum)
+                                switch(pedestal.ItemEnum)
                                 {
                                     case Item.Health_potion:
                                         tier = PlayerData.GetInt(Data.ShopPotions);

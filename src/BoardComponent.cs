@@ -4,8 +4,8 @@ using MonoGame.Extended.Entities.Components;
 namespace talvoVan
 {
   /// <summary>
-  /// Holds the text, colour and cooldown for a readable board. CooldownTimer starts at 5000, which
-  /// is presumably milliseconds.
+  /// Holds the text, colour and cooldown for a readable board. CooldownTimer starts at 5000
+  /// milliseconds.
   /// </summary>
   public class BoardComponent : EntityComponent
   {

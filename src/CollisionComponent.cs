@@ -18,8 +18,8 @@ namespace talvoVan
         public bool NoticesCollisions { get; set; }
         public float CheckRange { get; set; }
         /// <summary>
-        /// Other components near enough to be tested. Filled from outside this class, presumably up
-        /// to CheckRange.
+        /// Other components near enough to be tested. Filled from outside this class, by
+        /// CollisionCheckSystem, up to CheckRange.
         /// </summary>
         public HashSet<CollisionComponent> ComponentsInRange { get; set; }
 

@@ -33,7 +33,7 @@ namespace talvoVan
         public float Weight => _weight;
         public bool VelocityXLock { get; set; }
         /// <summary>
-        /// Length of the lock, in whatever unit the code clearing the lock uses. Knockback sets it
+        /// Length of the lock, in milliseconds. Knockback sets it
         /// to the knockback amount.
         /// </summary>
         public int VelocityXLockTime { get; set; }

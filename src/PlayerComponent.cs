@@ -70,7 +70,7 @@ namespace talvoVan
         public bool IsFemale { get; set; }
         public int Defense { get; set; }
         /// <summary>
-        /// A currentHP of −1 is passed on to the base class, which presumably means starting at
+        /// A currentHP of −1 is passed on to the base class, which means starting at
         /// full HP. Slots 2 and 3 start as dummy weapons, and only slot 1 holds a real one.
         /// </summary>
         public PlayerComponent(int maxHP, Entity playerEntity, int currentHP = -1)

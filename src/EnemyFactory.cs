@@ -94,9 +94,8 @@ namespace talvoVan
             var head = new Sprite((Texture2D) ((List<object>) GameMain.Instance.ContentManager.GetNPC(NPC.Dwarf_soldier))[2]) {Depth = Depth };
             var shoulder = new Sprite((Texture2D) ((List<object>) GameMain.Instance.ContentManager.GetNPC(NPC.Dwarf_soldier))[3]) {Depth = Depth, Color = getRandomColor() };
             
-            // The attach order follows the order in which depths were taken above: chest, head,
-            // shoulder, then body. The body was created first, so it has the lowest depth of the
-            // four.
+            // The attach order is chest, head, shoulder, then body. The body was created first,
+            // so it has the lowest depth of the four.
             entity.AttachComponent(new TransformableComponent<Sprite>(chest));
             entity.AttachComponent(new TransformableComponent<Sprite>(head));
             entity.AttachComponent(new TransformableComponent<Sprite>(shoulder));
@@ -178,8 +177,8 @@ namespace talvoVan
             alchemist.AttachComponent(new CollisionComponent(new Size2(128, 128)));
             alchemist.AttachComponent(new PhysicsComponent(100, true, false, 2f, 15));
             alchemist.AttachComponent(new TransformableComponent<Sprite>(alchemistSprite));
-            // This constructor overload takes an extra argument of 9000, which the plain dwarf and
-            // snake calls leave out.
+            // This call passes 9000, the constructor's default, which the plain dwarf and snake
+            // calls leave out.
             alchemist.AttachComponent(new AnimatedPhysicsComponent(new Dictionary<string, Sprite>
             {
                 { "body", alchemistSprite }

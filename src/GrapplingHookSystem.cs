@@ -144,8 +144,8 @@ namespace talvoVan
             var direction = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
 
             // Pieces go every 25 units from start towards end, then two more. Example: at distance
-            // 60, pieces land at 0, 25 and 50, then at 50 again and at 75, so the chain reaches 15
-            // units past the end.
+            // 60, pieces land at 0 and 25, then at 50 and 75, so the chain reaches 15 units past
+            // the end.
             while (Vector2.Distance(start, end) > 25)
             {
                 createSinglePieceOfChain(start);

@@ -7,7 +7,7 @@ namespace talvoVan
 {
     /// <summary>
     /// Runs the shop pedestals within range. Type 0 sells a weapon, type 1 sells tiered items, type
-    /// 2 gives the grappling hook and type 3 returns memorized weapons.
+    /// 2 gives a collection weapon and type 3 returns memorized weapons.
     /// </summary>
     public class ShopSystem : ComponentSystem
     {
@@ -263,7 +263,7 @@ namespace talvoVan
                         }
                         else if (pedestal.Type == 2)
                         {
-                            // grappling hook pedestal
+                            // collection weapon pedestal
 
                             if (pedestal.IsUnlocked)
                             {

@@ -568,8 +568,8 @@ namespace talvoVan
             GameUISystem.Instance.CoinsGUIVisible = true;
         }
         /// <summary>
-        /// Each in-world line is a single call to LoadLine. The number is how long the line stays
-        /// on screen, using the same unit as the cutscene dialogue.
+        /// Each in-world line is a single call to LoadLine. The number is how long the line takes
+        /// to reveal, using the same unit as the cutscene dialogue.
         /// </summary>
         private void triggerInWorldLine1()
         {

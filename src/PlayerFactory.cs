@@ -47,24 +47,24 @@ namespace talvoVan {
 
             // list[1] is drawn as "head" but registered below under the "legs" key, which is what
             // AnimatedPhysicsSystem drives.
-            SpriteSheetAnimationFactory animationFactoryHead = new SpriteSheetAnimationFactory(list[1]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
-            AnimatedSprite head = new AnimatedSprite(animationFactoryHead);
+            SpriteSheetAnimationFactory animationFactory = new SpriteSheetAnimationFactory(list[1]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
+            AnimatedSprite head = new AnimatedSprite(animationFactory);
 
             //Body
-            animationFactoryHead = new SpriteSheetAnimationFactory(list[0]);
+            animationFactory = new SpriteSheetAnimationFactory(list[0]);
             // Two frames at 0.9 s each give a slow idle loop; "moving" ping-pongs frames 0..3..1
             // over 0.48 s.
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
-            animationFactoryHead.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
-            AnimatedSprite body = new AnimatedSprite(animationFactoryHead);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
+            animationFactory.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
+            AnimatedSprite body = new AnimatedSprite(animationFactory);
 
             //Eyes
             Sprite eyes = new Sprite(list[3].Texture);
@@ -79,29 +79,29 @@ namespace talvoVan {
             else { outfitAtlases = _contentManager.GetMaleOutfit(outfitType); }
 
             //Chest
-            animationFactoryHead = new SpriteSheetAnimationFactory(outfitAtlases[0]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
-            animationFactoryHead.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
-            AnimatedSprite chest = new AnimatedSprite(animationFactoryHead);
+            animationFactory = new SpriteSheetAnimationFactory(outfitAtlases[0]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
+            animationFactory.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
+            AnimatedSprite chest = new AnimatedSprite(animationFactory);
 
             //Pants
-            animationFactoryHead = new SpriteSheetAnimationFactory(outfitAtlases[2]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
-            AnimatedSprite pants = new AnimatedSprite(animationFactoryHead);
+            animationFactory = new SpriteSheetAnimationFactory(outfitAtlases[2]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
+            AnimatedSprite pants = new AnimatedSprite(animationFactory);
 
             //Boots
-            animationFactoryHead = new SpriteSheetAnimationFactory(outfitAtlases[1]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
-            AnimatedSprite boots = new AnimatedSprite(animationFactoryHead);
+            animationFactory = new SpriteSheetAnimationFactory(outfitAtlases[1]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
+            AnimatedSprite boots = new AnimatedSprite(animationFactory);
 
             //Hair
             Sprite hairstyle;
@@ -180,22 +180,22 @@ namespace talvoVan {
             }
 
 
-            SpriteSheetAnimationFactory animationFactoryHead = new SpriteSheetAnimationFactory(list[1]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
-            AnimatedSprite head = new AnimatedSprite(animationFactoryHead);
+            SpriteSheetAnimationFactory animationFactory = new SpriteSheetAnimationFactory(list[1]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
+            AnimatedSprite head = new AnimatedSprite(animationFactory);
 
             //Body
-            animationFactoryHead = new SpriteSheetAnimationFactory(list[0]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
-            animationFactoryHead.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
-            AnimatedSprite body = new AnimatedSprite(animationFactoryHead);
+            animationFactory = new SpriteSheetAnimationFactory(list[0]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
+            animationFactory.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
+            AnimatedSprite body = new AnimatedSprite(animationFactory);
 
             //Eyes
             Sprite eyes = new Sprite(list[3].Texture);
@@ -209,29 +209,29 @@ namespace talvoVan {
             else { outfitAtlases = _contentManager.GetMaleOutfit(outfitType); }
 
             //Chest
-            animationFactoryHead = new SpriteSheetAnimationFactory(outfitAtlases[0]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
-            animationFactoryHead.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
-            animationFactoryHead.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
-            AnimatedSprite chest = new AnimatedSprite(animationFactoryHead);
+            animationFactory = new SpriteSheetAnimationFactory(outfitAtlases[0]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0, 4 }, 0.9f));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 2, 1 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("sword_slash_prepare", new SpriteSheetAnimationData(new[] { 5 }, 0.2f));
+            animationFactory.Add("sword_slash_release", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_prepare", new SpriteSheetAnimationData(new[] { 0 }, 0.2f));
+            animationFactory.Add("sword_thrust_release", new SpriteSheetAnimationData(new[] { 6 }, 0.2f));
+            AnimatedSprite chest = new AnimatedSprite(animationFactory);
 
             //Pants
-            animationFactoryHead = new SpriteSheetAnimationFactory(outfitAtlases[2]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
-            AnimatedSprite pants = new AnimatedSprite(animationFactoryHead);
+            animationFactory = new SpriteSheetAnimationFactory(outfitAtlases[2]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
+            AnimatedSprite pants = new AnimatedSprite(animationFactory);
 
             //Boots
-            animationFactoryHead = new SpriteSheetAnimationFactory(outfitAtlases[1]);
-            animationFactoryHead.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
-            animationFactoryHead.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
-            animationFactoryHead.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
-            AnimatedSprite boots = new AnimatedSprite(animationFactoryHead);
+            animationFactory = new SpriteSheetAnimationFactory(outfitAtlases[1]);
+            animationFactory.Add("idle", new SpriteSheetAnimationData(new[] { 0 }, 0.2f, false));
+            animationFactory.Add("moving", new SpriteSheetAnimationData(new[] { 0, 1, 2, 3, 4, 5 }, 0.08f));
+            animationFactory.Add("jumping", new SpriteSheetAnimationData(new[] { 6 }, 0.2f, false));
+            AnimatedSprite boots = new AnimatedSprite(animationFactory);
 
             //Hair
             Sprite hairstyle;

@@ -147,10 +147,10 @@ namespace talvoVan
             
             // Here the content for Guinea is cast to a single atlas, and its whole texture is used
             // as a static sprite. The collision box is sized from that texture.
-            var texture = new Sprite(((TextureAtlas)GameMain.Instance.ContentManager.GetNPC(NPC.Guinea)).Texture){Depth = Depth};
+            var sprite = new Sprite(((TextureAtlas)GameMain.Instance.ContentManager.GetNPC(NPC.Guinea)).Texture){Depth = Depth};
 
-            entity.AttachComponent(new TransformableComponent<Sprite>(texture));
-            entity.AttachComponent(new CollisionComponent(new Size2(texture.TextureRegion.Width, texture.TextureRegion.Height)));
+            entity.AttachComponent(new TransformableComponent<Sprite>(sprite));
+            entity.AttachComponent(new CollisionComponent(new Size2(sprite.TextureRegion.Width, sprite.TextureRegion.Height)));
             entity.AttachComponent(new PhysicsComponent(50, true, false, 2f, 15));
             
             return entity;

@@ -7,7 +7,7 @@ namespace talvoVan
 {
     /// <summary>
     /// Runs the shop pedestals within range. Type 0 sells a weapon, type 1 sells tiered items, type
-    /// 2 gives the grappling hook and type 3 returns memorized weapons.
+    /// 2 gives a collection weapon and type 3 returns memorized weapons.
     /// </summary>
     public class ShopSystem : ComponentSystem
     {
@@ -87,13 +87,13 @@ namespace talvoVan
                     }
 
 
-                    var playerComponent = _entityComponentSystem.GetEntity("Player").GetComponent<CollisionComponent>();
+                    var playerCollisionComponent = _entityComponentSystem.GetEntity("Player").GetComponent<CollisionComponent>();
                     var pedestalCollisionComponent = pedestal.Entity.GetComponent<CollisionComponent>();
 
                     // Every interaction needs the Action input while the player collides with the
                     // pedestal.
                     if (GameMain.Instance.InputManager[InputType.Action].IsPressed &&
-                        (playerComponent.IsColliding(pedestalCollisionComponent)))
+                        (playerCollisionComponent.IsColliding(pedestalCollisionComponent)))
                     {
                         if (pedestal.Type == 0)
                         {
@@ -171,8 +171,7 @@ namespace talvoVan
                                 // Any other item keeps tier 0 and cost 0.
                                 int tier = 0;
                                 int cost = 0;
-                                var itemEnum = pedestal.ItemEnum;
-                                switch(itemEnum)
+                                switch(pedestal.ItemEnum)
                                 {
                                     case Item.Health_potion:
                                         tier = PlayerData.GetInt(Data.ShopPotions);
@@ -264,7 +263,7 @@ namespace talvoVan
                         }
                         else if (pedestal.Type == 2)
                         {
-                            // grappling hook pedestal
+                            // collection weapon pedestal
 
                             if (pedestal.IsUnlocked)
                             {
@@ -295,7 +294,7 @@ namespace talvoVan
                                 // every press.
                                 if (weaponEnum != WeaponEnum.Nothing)
                                 {
-                                    var weapon = WeaponFactory.CreateWeapon(weaponEnum, playerComponent.Entity, false);
+                                    var weapon = WeaponFactory.CreateWeapon(weaponEnum, playerCollisionComponent.Entity, false);
                                     ItemFactory.CreateItem(weapon.ItemEnum, pedestal.Position, -1000);
                                 }        
                             }

@@ -61,8 +61,7 @@ namespace talvoVan
         }
       }
 
-      // Hiding waits while a new cutscene is set; that cutscene shows the bars again below.
-      if (_hiding && Cutscene == null)
+      if (_hiding)
       {
         _bars.Scale = _bars.Scale + new Vector2(0, 25f * gameTime.ElapsedGameTime.Milliseconds / 1000f);
 

@@ -27,8 +27,8 @@ namespace talvoVan
             entity.AttachComponent(physicsComponentItem);
 
             // Every item shares a 128x52 collision box, whatever its sprite or scale.
-            CollisionComponent collisionComponentItem = new CollisionComponent(new Size2(128, 52), true, 200);
-            entity.AttachComponent(collisionComponentItem);
+            CollisionComponent itemCollisionComponent = new CollisionComponent(new Size2(128, 52), true, 200);
+            entity.AttachComponent(itemCollisionComponent);
 
             switch (item)
             {
@@ -42,14 +42,14 @@ namespace talvoVan
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite2));
                     // Every branch sets CheckRange to 100, so a new case needs the same line to
                     // behave alike.
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Simple_bow:
                     entity.AttachComponent(new ItemComponent(Item.Simple_bow, true, WeaponEnum.Simple_bow));
                     Sprite sprite3 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.Simple_bow));
                     entity.Scale = new Vector2(0.85f, 0.85f);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite3));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Bomb:
                     entity.AttachComponent(new ItemComponent(Item.Bomb, false, WeaponEnum.Nothing));
@@ -59,48 +59,48 @@ namespace talvoVan
                     Sprite sprite6 = new Sprite(GameMain.Instance.ContentManager.GetProjectile(Projectile.Bomb).Texture);
                     sprite6.TextureRegion = GameMain.Instance.ContentManager.GetProjectile(Projectile.Bomb)[0];
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite6));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Stick:
                     entity.AttachComponent(new ItemComponent(Item.Stick, true, WeaponEnum.Stick));
                     Sprite sprite7 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.Stick));
                     entity.Scale = new Vector2(0.75f, 0.75f);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite7));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Fire_Staff:
                     entity.AttachComponent(new ItemComponent(Item.Fire_Staff, true, WeaponEnum.Fire_Staff));
                     Sprite sprite8 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.Fire_Staff));
                     entity.Scale = new Vector2(0.75f, 0.75f);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite8));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Crossbow:
                     entity.AttachComponent(new ItemComponent(Item.Crossbow, true, WeaponEnum.Crossbow));
                     Sprite sprite9 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.Crossbow));
                     entity.Scale = new Vector2(0.85f, 0.85f);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite9));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Dwarven_Axe:
                     entity.AttachComponent(new ItemComponent(Item.Dwarven_Axe, true, WeaponEnum.Dwarven_axe));
                     Sprite sprite10 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.Dwarven_axe));
                     entity.Scale = new Vector2(0.85f, 0.85f);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite10));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Mage_Crossbow:
                     entity.AttachComponent(new ItemComponent(Item.Mage_Crossbow, true, WeaponEnum.Mage_Crossbow));
                     Sprite sprite11 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.Mage_Crossbow));
                     entity.Scale = new Vector2(0.85f, 0.85f);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite11));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.SnailHeart:
                     entity.AttachComponent(new ItemComponent(Item.SnailHeart, true, WeaponEnum.SnailHeart));
                     Sprite sprite12 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.SnailHeart));
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite12));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.SnailHeartBroken:
                     // This case stores Item.SnailHeart, not SnailHeartBroken, while the weapon and
@@ -109,14 +109,14 @@ namespace talvoVan
                     entity.AttachComponent(new ItemComponent(Item.SnailHeart, true, WeaponEnum.SnailHeartBroken));
                     Sprite sprite13 = new Sprite(GameMain.Instance.ContentManager.GetWeapon(WeaponEnum.SnailHeartBroken));
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite13));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 case Item.Mushroom:
                     entity.AttachComponent(new ItemComponent(Item.Mushroom, false, WeaponEnum.Nothing));
                     // The mushroom sprite is frame 0 of the tile object set, not an item texture.
                     Sprite sprite15 = new Sprite(GameMain.Instance.ContentManager.GetObject(TileEnum.mushroom)[0]);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite15));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
                 // These named cases only document the common path. Any Item without its own case,
                 // including values added later, falls through to default and must have a texture
@@ -135,7 +135,7 @@ namespace talvoVan
                     // the entity's default scale.
                     Sprite sprite = new Sprite(GameMain.Instance.ContentManager.GetItem(item).Texture);
                     entity.AttachComponent(new TransformableComponent<Sprite>(sprite));
-                    collisionComponentItem.CheckRange = 100;
+                    itemCollisionComponent.CheckRange = 100;
                     break;
             }
 
